@@ -1,0 +1,20 @@
+namespace Arthea.Abilities
+{
+    public class AbilityFlags : Flag
+    {
+        public AbilityFlags(Flag flag)
+            : base(flag)
+        {
+        }
+
+        public AbilityFlags(ulong mask)
+            : base(mask)
+        {
+        }
+
+        public AbilityFlags()
+            : base(0UL)
+        {
+        }
+    }
+}

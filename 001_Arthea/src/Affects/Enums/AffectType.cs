@@ -1,0 +1,11 @@
+namespace Arthea.Affects.Enums
+{
+    public enum AffectType
+    {
+        None,
+        AC,
+        Hit,
+        Mana,
+        Move,
+    }
+}

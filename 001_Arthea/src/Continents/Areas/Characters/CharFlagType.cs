@@ -1,0 +1,8 @@
+namespace Arthea.Continents.Areas.Characters
+{
+    public enum CharFlagType
+    {
+        NonPlayer,
+        Player,
+    };
+}

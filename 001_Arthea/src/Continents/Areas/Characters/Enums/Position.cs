@@ -1,0 +1,13 @@
+namespace Arthea.Continents.Areas.Characters.Enums
+{
+    public enum Position
+    {
+        Dead,
+        Dying,
+        Stunned,
+        Sleeping,
+        Resting,
+        Fighting,
+        Standing,
+    }
+}

@@ -1,0 +1,14 @@
+namespace Arthea.Continents.Areas.Characters.Enums
+{
+	///Size of a character
+	public enum Size
+	{
+		Minuscule,
+		Tiny,
+		Small,
+		Medium,
+		Large,
+		Huge,
+		Giant
+	};
+}

@@ -1,0 +1,9 @@
+namespace Arthea.Continents.Areas.Items.ItemTypes
+{
+	public enum FurnitureType
+	{
+		At,
+		On,
+		In
+	}
+}

@@ -1,0 +1,8 @@
+namespace Arthea.Helps.Enums
+{
+    public enum HelpCategory
+    {
+        None,
+        Admin,
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace Arthea.Scripts.Enums
+{
+    public enum ConditionKeyword
+    {
+        Random,
+    }
+}

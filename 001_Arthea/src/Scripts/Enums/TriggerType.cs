@@ -1,0 +1,7 @@
+namespace Arthea.Scripts.Enums
+{
+    public enum TriggerType
+    {
+        Act,
+    }
+}

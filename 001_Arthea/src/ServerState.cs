@@ -1,0 +1,11 @@
+namespace Arthea
+{
+    public enum ServerState
+    {
+        Stopped,
+        Initializing,
+        Booting,
+        Rebooting,
+        Running,
+    }
+}

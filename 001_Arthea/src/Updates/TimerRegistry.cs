@@ -1,0 +1,30 @@
+using System;
+using Arthea.Collections;
+
+namespace Arthea.Updates {
+	public class TimerRegistry {
+		private readonly BinaryPriorityQueue<TimerAction> queue = new BinaryPriorityQueue<TimerAction>();
+
+		public int Count { get { return queue.Count; } }
+
+		public void AddTimerAction(TimerAction a) {
+			queue.Push(a);
+		}
+
+		public void Run() {
+			// Time of day in milliseconds wraps at midnight, so actions due after that wait until
+			// their time comes round again.
+			double time = DateTime.Now.TimeOfDay.TotalMilliseconds;
+			while (queue.Count > 0 && queue.Peek().time <= time) {
+				TimerAction action = queue.Pop();
+				action.Execute();
+				if (action.interval > 0) {
+					// The next run is scheduled from this pass's time, not from the action's old
+					// time, so missed runs are not caught up.
+					action.time = time + action.interval;
+					queue.Push(action);
+				}
+			}
+		}
+	}
+}
