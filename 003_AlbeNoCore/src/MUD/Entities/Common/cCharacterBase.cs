@@ -1,5 +1,5 @@
 using AlbeNo.Core.MUD.Interaction.Affects.Types.Character;
-using AlbeNo.Core.MUD.Math.Randomization;
+using static AlbeNo.Core.MUD.Math.Randomization;
 
 namespace AlbeNo.Core.MUD.Entities.Common
 {

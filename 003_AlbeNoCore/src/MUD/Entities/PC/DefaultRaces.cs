@@ -1,4 +1,4 @@
-using AlbeNo.Core.MUD.Math.Randomization;
+using static AlbeNo.Core.MUD.Math.Randomization;
 
 namespace AlbeNo.Core.MUD.Entities.PC
 {

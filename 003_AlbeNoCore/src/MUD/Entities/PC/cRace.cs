@@ -2,7 +2,7 @@ using System;
 
 using AlbeNo.Core.MUD.Entities.Common;
 using AlbeNo.Core.MUD.Interaction.Affects.Types.Character;
-using AlbeNo.Core.MUD.Math.Randomization;
+using static AlbeNo.Core.MUD.Math.Randomization;
 
 namespace AlbeNo.Core.MUD.Entities.PC
 {
@@ -168,19 +168,19 @@ namespace AlbeNo.Core.MUD.Entities.PC
 	                        
 							// Added here and subtracted with the same fields in RemoveFromChar;
 							// changing a mod in between leaves the difference on the character.
-							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Strength, 
+							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Str, 
 																				modStr,      false, opA);
-							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Intelligence, 
+							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Int, 
 																				modInt,      false, opA);
-							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Wisdom, 
+							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Wis, 
 																				modWis,      false, opA);
-							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Dexterity, 
+							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Dex, 
 																				modDex,      false, opA);
-							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Constitution, 
+							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Con, 
 																				modCon,      false, opA);
-							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Charisma, 
+							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Cha, 
 																				modCha,      false, opA);
-							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Luck, 
+							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Lck, 
 																				modLck,      false, opA);
 							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Age, 
 																				MaxAge.GenerateValue(), false, opS);
@@ -234,19 +234,19 @@ namespace AlbeNo.Core.MUD.Entities.PC
 					string sourceId = "Race:" + Name;
 					
 					
-					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Strength, 
+					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Str, 
 																		modStr,      false, opS);
-					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Intelligence, 
+					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Int, 
 																		modInt,      false, opS);
-					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Wisdom, 
+					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Wis, 
 																		modWis,      false, opS);
-					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Dexterity, 
+					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Dex, 
 																		modDex,      false, opS);
-					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Constitution, 
+					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Con, 
 																		modCon,      false, opS);
-					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Charisma, 
+					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Cha, 
 																		modCha,      false, opS);
-					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Luck, 
+					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Lck, 
 																		modLck,      false, opS);
 
 					// Age, height and weight are set to zero rather than restored, since the

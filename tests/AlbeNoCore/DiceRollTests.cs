@@ -1,0 +1,21 @@
+using AlbeNo.Core.MUD.Math;
+using Xunit;
+
+namespace Tests.AlbeNoCore
+{
+	public class DiceRollTests
+	{
+		[Fact]
+		public void FromStringRollsWithinBounds()
+		{
+			var roll = new Randomization.cDiceRoll(0, 0, 0);
+			roll.FromString("2+3d6");
+			Assert.Equal("2+3d6", roll.ToString());
+			for (int i = 0; i < 200; i++)
+			{
+				int value = roll.GenerateValue();
+				Assert.InRange(value, roll.MinVal, roll.MaxVal);
+			}
+		}
+	}
+}
