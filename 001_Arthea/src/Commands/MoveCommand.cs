@@ -28,7 +28,7 @@ namespace Arthea.Commands
 				player.Room = exit.ToRoom;
 				// Energy is checked above, so Move never drops below zero here.
 				player.Move -= moveCost;
-				player.Act(null, null, Targets.Character, "$n arrives from the {0}", Exit.Reverse(exit.Direction));
+				player.Act(null, null, Continents.Areas.Characters.ActFlags.ToRoom, "$n arrives from the {0}", Exit.Reverse(exit.Direction));
 				LookCommand.Instance.Process(player, "");
 			}
 		}

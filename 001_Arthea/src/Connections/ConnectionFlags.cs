@@ -9,6 +9,8 @@ namespace Arthea.Connections {
 		public const ulong MCCP = (1 << 3);
 		public const ulong SupressGA = (1 << 4);
 		public const ulong EOR = (1 << 5);
+		public const ulong AutoDetect = (1 << 6);
+		public const ulong MXP = (1 << 7);
 
 		public ConnectionFlags(Flag flag) : base(flag) { }
 

@@ -38,7 +38,7 @@ namespace Arthea.Commands.Admin
         {
             Log.Info("Reboot by {0}...", player.Name);
 
-            player.Act(null, null, ActTarget.Room, "$n has initiated a reboot.");
+            player.Act(null, null, Continents.Areas.Characters.ActFlags.ToRoom, "$n has initiated a reboot.");
 
             player.WriteLine("Reboot activated...");
 

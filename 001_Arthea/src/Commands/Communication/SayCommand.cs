@@ -17,9 +17,9 @@ namespace Arthea.Commands.Communication
 			{
 				// Empty or null text is rejected before anything is sent, so the room never sees
 				// an empty quote.
-				player.Act(null, null, Targets.Self, CustomColor.Say + "You say '" + CustomColor.SayText + "{0}" + CustomColor.Say + "'~x", argument);
+				player.Act(null, null, Continents.Areas.Characters.ActFlags.ToChar, CustomColor.Say + "You say '" + CustomColor.SayText + "{0}" + CustomColor.Say + "'~x", argument);
 				// The speaker's name fills {0} and the message {1} for everyone else in the room.
-				player.Act(null, null, Targets.Character, CustomColor.Say + "{0} says '" + CustomColor.SayText + "{1}" + CustomColor.Say + "'~x", player.Name, argument);
+				player.Act(null, null, Continents.Areas.Characters.ActFlags.ToRoom, CustomColor.Say + "{0} says '" + CustomColor.SayText + "{1}" + CustomColor.Say + "'~x", player.Name, argument);
 			}
 			else
 			{

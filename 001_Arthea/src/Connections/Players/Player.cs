@@ -12,6 +12,8 @@ using System;
 using System.Text;
 using System.Xml.Serialization;
 using Paths = Arthea.Globals.Paths;
+using Telnet = Arthea.Connections.Telopt;
+using ConFlags = Arthea.Connections.ConnectionFlags;
 
 namespace Arthea.Connections.Players {
 	
