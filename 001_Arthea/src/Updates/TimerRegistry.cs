@@ -12,9 +12,8 @@ namespace Arthea.Updates {
 		}
 
 		public void Run() {
-			// Time of day in milliseconds wraps at midnight, so actions due after that wait until
-			// their time comes round again.
-			double time = DateTime.Now.TimeOfDay.TotalMilliseconds;
+			// Milliseconds since year 1, so the time does not wrap at midnight.
+			double time = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			while (queue.Count > 0 && queue.Peek().time <= time) {
 				TimerAction action = queue.Pop();
 				action.Execute();

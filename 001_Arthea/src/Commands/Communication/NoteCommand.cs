@@ -34,7 +34,7 @@ namespace Arthea.Commands.Communication
             }
 
             // handle each note command.
-            switch (argument)
+            switch (new String(argument).FirstArg())
             {
                 case "write":
 
@@ -90,7 +90,7 @@ namespace Arthea.Commands.Communication
 
                         readNote = player.Board.Notes[noteNumber];
 
-                        if (readNote == null)
+                        if (readNote == null || !player.Board.CanRead(player, readNote))
                         {
                             player.WriteLine("No such note.");
                             return;
