@@ -1,9 +1,10 @@
+using System;
+
 namespace Arthea.Scripts
 {
-	using System;
-
 	using Arthea.Continents.Areas.Characters;
 	using Arthea.Continents.Areas.Items;
+	using Arthea.Continents.Areas.Items.Enums;
 	using Arthea.Continents.Areas.Rooms;
 	using Arthea.Globals;
 	using Arthea.Scripts.Interfaces;
@@ -83,9 +84,9 @@ namespace Arthea.Scripts
 		}
 		protected override bool InterpretCommand(IScriptable from, String cmd, String argument)
 		{
-			// The lookup has no IgnoreCase flag, so the command word's casing must come out of
-			// Capitalize matching the method name exactly.
-			var methodInfo = GetType().GetMethod(cmd.Capitalize(false), System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, new[] {typeof(BaseCharacter), typeof(String)}, null);
+			// Command words bind to public instance methods taking (Character, String), matched by
+			// name ignoring case.
+			var methodInfo = GetType().GetMethod(cmd, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.IgnoreCase, null, new[] {typeof(Character), typeof(String)}, null);
 			if (methodInfo == null)
 				return false;
 

@@ -1,6 +1,7 @@
+using System;
+
 namespace Arthea.Scripts
 {
-	using System;
 	using Arthea.Continents.Areas.Characters;
 	using Arthea.Continents.Areas.Rooms;
 	using Arthea.Continents.Areas.Items;
@@ -41,13 +42,13 @@ namespace Arthea.Scripts
 		}
 		public void EchoAround(Room from, String argument)
 		{
-			// The first word of the argument picks the target; the whole argument, name included,
-			// is passed as the message.
+			// The first word of the argument picks the target; the rest is shown to the others in
+			// the room.
 			Character target = from.Characters.FindName(argument.FirstArg());
 			if (target == null)
 				return;
 
-			target.Act(null, null, ActFlags.ToAll, argument);
+			target.Act(null, null, ActFlags.ToRoom, argument);
 		}
 		public void EchoAt(Room from, String argument)
 		{

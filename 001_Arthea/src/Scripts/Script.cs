@@ -271,11 +271,10 @@ namespace Arthea.Scripts
             switch (oper)
             {
                 case OperatorType.EqualTo:
-                    // Equality compares references, so a boxed number never equals a literal
-                    // string.
-                    return (lvalue == rvalue);
+                    // Equality compares text, as ordering does.
+                    return (Convert.ToString(lvalue) == Convert.ToString(rvalue));
                 case OperatorType.NotEqualTo:
-                    return (lvalue != rvalue);
+                    return (Convert.ToString(lvalue) != Convert.ToString(rvalue));
                 case OperatorType.GreaterThan:
                     // Ordering compares text, not numbers; "9" counts as greater than "10".
                     return (lvalue.ToString().CompareTo(rvalue) > 0);
@@ -309,11 +308,16 @@ namespace Arthea.Scripts
             Int32[] nestedLevels = new Int32[maxNestedLevel];
             Boolean[] condition = new Boolean[maxNestedLevel];
             Int32 level = 0;
-            // The guard increments the shared counter even when it refuses to run.
+            for (Int32 i = 0; i < maxNestedLevel; i++)
+            {
+                nestedLevels[i] = inBlock;
+                condition[i] = true;
+            }
             if (++callLevel > maxCallLevel)
             {
                 Log.Bug("Script.Interpret: Max call level exceeded. (script {0})",
                     code.Id);
+                callLevel--;
                 return;
             }
             foreach (String rawLine in lines)
@@ -328,7 +332,7 @@ namespace Arthea.Scripts
                 switch (cmd)
                 {
                     case "if":
-                        if (nestedLevels[level] != 0)
+                        if (nestedLevels[level] == beginBlock)
                         {
                             Log.Bug("Script.Interpret: misplaced if statement (script {0})",
                                 code.Id);
@@ -345,7 +349,7 @@ namespace Arthea.Scripts
                                 Log.Bug("Script.Interpret: max call level exceeded (script {0})",
                                     code.Id);
                                 callLevel--;
-                                break;
+                                return;
                             }
                             // Inside a false outer block the inner if stays false and its check is
                             // never evaluated.
@@ -363,7 +367,7 @@ namespace Arthea.Scripts
                                 Log.Bug("Script.Interpret: Invalid if check (script {0})",
                                     code.Id);
                                 callLevel--;
-                                break;
+                                return;
                             }
                             nestedLevels[level] = endBlock;
                         }
@@ -389,7 +393,7 @@ namespace Arthea.Scripts
                             Log.Bug("Script.Interpret: Invalid or check (script {0})",
                                 code.Id);
                             callLevel--;
-                            break;
+                            return;
                         }
                         continue;
 
@@ -406,14 +410,14 @@ namespace Arthea.Scripts
                         }
                         try
                         {
-                            condition[level] = (condition[level] && CheckCondition(from, ch, line, arg1, arg2)) || condition[level];
+                            condition[level] = condition[level] && CheckCondition(from, ch, line, arg1, arg2);
                         }
                         catch
                         {
                             Log.Bug("Script.Interpret: Invalid or check (script {0})",
                                 code.Id);
                             callLevel--;
-                            break;
+                            return;
                         }
                         continue;
 
@@ -455,6 +459,7 @@ namespace Arthea.Scripts
                         if (condition[level])
                         {
                             callLevel--;
+                            return;
                         }
                         break;
 
@@ -474,6 +479,7 @@ namespace Arthea.Scripts
                         break;
                 }
             }
+            callLevel--;
         }
     }
 }

@@ -22,6 +22,23 @@ namespace Arthea.Scripts
 			}
 		}
 
+		/// <summary>
+		/// Runs the act triggers of a message shown to a character (Util.Act.Show): a creature runs
+		/// its index's scripts; the copy shown to the actor runs the room's scripts and those of the
+		/// items lying there, so each message runs them once.
+		/// </summary>
+		public static void HandleTrigger(Continents.Areas.Characters.Character actor, object arg1, object arg2, Continents.Areas.Characters.Character to, string phrase)
+		{
+			Continents.Areas.Characters.NonPlayer npc = to as Continents.Areas.Characters.NonPlayer;
+			if (npc != null)
+				npc.Index.Scripts.HandleTrigger(Enums.TriggerType.Act, npc, phrase, actor, arg1, arg2);
+			if (to != actor || to.Room == null)
+				return;
+			to.Room.Scripts.HandleTrigger(Enums.TriggerType.Act, to.Room, phrase, actor, arg1, arg2);
+			foreach (Continents.Areas.Items.Item item in to.Room.Items.ToArray())
+				item.Index.Scripts.HandleTrigger(Enums.TriggerType.Act, item, phrase, actor, arg1, arg2);
+		}
+
 		public override string ToString()
 		{
 			if (Count == 0)
