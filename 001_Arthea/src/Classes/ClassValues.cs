@@ -63,7 +63,7 @@ namespace Arthea.Classes
         {
             var arg = argument.FirstArg();
             // ClassList.FindName may return null for an unknown name; the value is parsed from the
-            // full argument.
+            // rest of the argument.
             var @class = ClassList.FindName(arg);
 
             byte val;

@@ -14,7 +14,7 @@ namespace Arthea.Commands
 
 		}
 
-		public override void Process(Connections.Players.Player player, string argument)
+		public override void Process(Connections.Players.Player player, String argument)
 		{
 			if (player.Connection == null)
 				return;
@@ -23,7 +23,7 @@ namespace Arthea.Commands
 			player.Act(null, null, 16, "$n has quit.");
 
 			TimeSpan played = player.Played;
-			played.Add(DateTime.Now.Subtract(player.Login));
+			player.Played = played.Add(DateTime.Now.Subtract(player.Login));
 
 			player.Save();
 			player.WriteLine("Good-bye!");

@@ -55,7 +55,7 @@ namespace Arthea.Commands.Admin
 
             try
             {
-                // The whole argument, including the name, is given to Enum.Parse; a parse failure
+                // The rest of the argument, after the name, is given to Enum.Parse; a parse failure
                 // falls through to the command lookup below.
                 Powers power = (Powers)Powers.Parse(typeof (Powers), argument, true);
                 if (granted.AdminPowers[power])

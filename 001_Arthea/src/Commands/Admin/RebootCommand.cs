@@ -55,7 +55,7 @@ namespace Arthea.Commands.Admin
                 System.Runtime.Remoting.WellKnownObjectMode.SingleCall);
 
             // start a new instance of the server
-            System.Diagnostics.Process.Start(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName, "-reboot");
+            System.Diagnostics.Process.Start(System.Reflection.Assembly.GetEntryAssembly().Location, "-reboot --port " + Server.Config.Port + " --rport " + RebootRecovery.Port);
 
             // wait until the new instance is done receiving connections.
             while (!RebootRecovery.Done)

@@ -54,7 +54,7 @@ namespace Arthea.Connections.Players
         #region Public Methods
 
         /// <summary>
-        /// The stat name is the first word; the number is parsed from the full argument.
+        /// The stat name is the first word; the number is parsed from the rest of the argument.
         /// </summary>
         public void CustomEdit( Player player, OlcField editer, String argument )
         {
