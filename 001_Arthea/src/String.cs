@@ -44,6 +44,20 @@ namespace Arthea
             return IsNullOrEmpty(str);
         }
 
+        /// <summary>
+        /// Compares the text (a string operand is converted), so two instances with the same text
+        /// are equal.
+        /// </summary>
+        public static bool operator ==(String a, String b)
+        {
+            return (string)a == (string)b;
+        }
+
+        public static bool operator !=(String a, String b)
+        {
+            return (string)a != (string)b;
+        }
+
         public static bool IsNullOrEmpty(String str)
         {
             return ReferenceEquals(str, null) || str.value.Length == 0;
