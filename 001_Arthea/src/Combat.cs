@@ -1,5 +1,5 @@
 using Arthea.Abilities;
-using Arthea.Affects.Flags;
+using Arthea.Affects;
 using Arthea.Connections.Players;
 using Arthea.Continents.Areas.Characters;
 using Arthea.Continents.Areas.Rooms;
@@ -288,7 +288,7 @@ namespace Arthea {
 					if ( ch.Room.Exits[door] != null ) {
 						ch.Act( null, null, ActFlags.ToRoom, "$n flees to the {0}!", door );
 
-						ch.Room = ch.Room.Exits[door].ToRoom as Room;
+						ch.Room = ch.Room.Exits[door].ToRoom;
 
 						ch.Act( null, null, ActFlags.ToRoom, "$n arrives from the {0}, looking frazzled.", Continents.Areas.Rooms.Exits.Exit.Reverse( door ) );
 						fighting.RemoveAt( idx );

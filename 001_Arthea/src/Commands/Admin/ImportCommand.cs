@@ -493,6 +493,7 @@ namespace Arthea.Commands.Admin {
                         reader.ReadFlag();
                         reader.ReadFlag();
                         reader.ReadFlag();
+                        index.Type = food;
                         break;
 
                     case "armor":
@@ -502,6 +503,7 @@ namespace Arthea.Commands.Admin {
                         reader.ReadFlag();
                         reader.ReadFlag();
                         reader.ReadFlag();
+                        index.Type = armor;
                         break;
 
                     case "portal":
@@ -511,6 +513,7 @@ namespace Arthea.Commands.Admin {
                         portal.PortalFlags = RomConvertPortalFlags();
                         portal.Location = (uint)reader.ReadFlag();
                         reader.ReadFlag();
+                        index.Type = portal;
                         break;
 
                     case "furniture":
@@ -520,6 +523,7 @@ namespace Arthea.Commands.Admin {
                         RomConvertFurnitureFlags(furn);
                         furn.HealRate = (int)reader.ReadFlag();
                         furn.ManaRate = (int)reader.ReadFlag();
+                        index.Type = furn;
                         break;
 
                     case "money":
@@ -529,6 +533,7 @@ namespace Arthea.Commands.Admin {
                         reader.ReadFlag();
                         reader.ReadFlag();
                         reader.ReadFlag();
+                        index.Type = money;
                         break;
 
                     default:
@@ -852,7 +857,7 @@ namespace Arthea.Commands.Admin {
                 reader.ReadFlag();
                 reader.ReadFlag();
 
-                string pos = reader.ReadWord();
+                String pos = reader.ReadWord();
                 // Position, sex and size use the first enum name that starts with the ROM word. If
                 // nothing matches, the default value stays.
                 foreach (string position in Enum.GetNames(typeof(Position))) {
@@ -864,7 +869,7 @@ namespace Arthea.Commands.Admin {
 
                 reader.ReadWord();
 
-                string sexn = reader.ReadWord();
+                String sexn = reader.ReadWord();
                 foreach (String sex in Enum.GetNames(typeof(Sex))) {
                     if (!sexn.IsPrefixOf(sex))
                         continue;
@@ -876,7 +881,7 @@ namespace Arthea.Commands.Admin {
                 reader.ReadFlag();
                 reader.ReadFlag();
 
-                string sizen = reader.ReadWord();
+                String sizen = reader.ReadWord();
                 foreach (string size in Enum.GetNames(typeof(Size)))
                     if (sizen.IsPrefixOf(size)) {
                         index.Size = (Size)Enum.Parse(typeof(Size), size);

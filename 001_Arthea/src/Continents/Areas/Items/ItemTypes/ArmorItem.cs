@@ -1,0 +1,13 @@
+namespace Arthea.Continents.Areas.Items.ItemTypes
+{
+    public class ArmorItem : ItemType
+    {
+        private int armor;
+
+        public int Armor
+        {
+            get { return armor; }
+            set { armor = value; }
+        }
+    }
+}

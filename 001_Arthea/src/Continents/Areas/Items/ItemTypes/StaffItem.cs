@@ -1,0 +1,6 @@
+namespace Arthea.Continents.Areas.Items.ItemTypes
+{
+    public class StaffItem : BaseWandOrStaff
+    {
+    }
+}
