@@ -54,7 +54,7 @@ namespace Arthea.Abilities
                 return null;
             }
 
-            return abilities.Find(a => a is T && new String(name).IsPrefixOf(a.Name)) as T;
+            return abilities.Find(a => a is T && new Arthea.String(name).IsPrefixOf(a.Name)) as T;
         }
     }
 }

@@ -5,6 +5,7 @@ using Arthea.Affects;
 using Arthea.Continents.Areas.Characters.Enums;
 using Arthea.Races;
 using Arthea.Scripts;
+using Arthea.Scripts.Interfaces;
 
 namespace Arthea.Continents.Areas.Characters
 {
@@ -12,7 +13,7 @@ namespace Arthea.Continents.Areas.Characters
     /// What creature templates, creatures and players share: names, descriptions, level, points,
     /// position, race and affects.
     /// </summary>
-    public abstract class BaseCharacter
+    public abstract class BaseCharacter : IScriptable
     {
         protected BaseCharacter()
         { }

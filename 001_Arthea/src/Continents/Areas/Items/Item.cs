@@ -7,6 +7,8 @@ using Arthea.Continents.Areas.Items.Enums;
 using Arthea.Continents.Areas.Items.ItemTypes;
 using Arthea.Continents.Areas.Rooms;
 using Arthea.Globals;
+using Arthea.Scripts;
+using Arthea.Scripts.Interfaces;
 
 namespace Arthea.Continents.Areas.Items
 {
@@ -14,11 +16,11 @@ namespace Arthea.Continents.Areas.Items
     /// An item in the world, made from an ItemIndex whose values it copies, so a carried item is
     /// saved whole with its player.
     /// </summary>
-    public class Item
+    public class Item : IScriptable
     {
         public Item(ItemIndex index)
         {
-            this.index = index.Id;
+            this.index = index;
             name = index.Name;
             shortDescr = index.ShortDescr;
             roomDescr = index.RoomDescr;
@@ -59,14 +61,14 @@ namespace Arthea.Continents.Areas.Items
         private WearLocation defaultWearLocation;
 
         /// <summary>
-        /// Id of the template the item was made from.
+        /// The template the item was made from.
         /// </summary>
-        public UInt32 Index
+        [XmlIgnore]
+        public ItemIndex Index
         {
             get { return index; }
-            set { index = value; }
         }
-        private UInt32 index;
+        private ItemIndex index;
 
         public string Name
         {
@@ -150,9 +152,24 @@ namespace Arthea.Continents.Areas.Items
             }
         }
 
+        public Script CreateScript(ScriptCode code, String trigger)
+        {
+            return new ItemScript(code, trigger);
+        }
+
         public override string ToString()
         {
             return shortDescr;
+        }
+
+        /// <summary>
+        /// The template is saved by id and looked up again on load.
+        /// </summary>
+        [XmlElement("Index")]
+        public UInt32 XmlIndex
+        {
+            get { return index != null ? index.Id : 0; }
+            set { index = Lists.ItemIndexes[value]; }
         }
     }
 }

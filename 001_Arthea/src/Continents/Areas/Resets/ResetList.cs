@@ -46,7 +46,7 @@ namespace Arthea.Continents.Areas.Resets {
 							Log.Bug( "Reset in room {0}: no item {1}.", room.Id, ( (ItemReset)reset ).Item );
 							continue;
 						}
-						int n = room.Items.FindAll( i => i.Index == index.Id ).Count;
+						int n = room.Items.FindAll( i => i.Index == index ).Count;
 						for ( ; n < roomReset.Count; n++ ) {
 							var item = new Item( index );
 							item.Attach();
