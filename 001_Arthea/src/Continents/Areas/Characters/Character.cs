@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using Arthea.Connections;
 using Arthea.Connections.Players;
-using Arthea.Continents.Areas.Characters.Attributes;
 using Arthea.Continents.Areas.Characters.Enums;
 using Arthea.Continents.Areas.Items;
 using Arthea.Continents.Areas.Items.Enums;
