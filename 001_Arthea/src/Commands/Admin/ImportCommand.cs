@@ -979,7 +979,8 @@ namespace Arthea.Commands.Admin {
                         break;
                     case 'O':
                         try {
-                            r = new ItemReset(GetRoom(dest), GetItemIndex(src), (byte)max);
+                            // An 'O' reset carries no maximum: it keeps one object in the room.
+                            r = new ItemReset(GetRoom(dest), GetItemIndex(src), 1);
                         } catch (Exception e) {
                             writer.AppendLine(e.Message);
                             continue;

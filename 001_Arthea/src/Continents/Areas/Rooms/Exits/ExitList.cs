@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
+using Arthea.Connections.Players;
 using Arthea.Continents.Areas.Rooms.Enums;
+using Arthea.Creation;
+using Arthea.Creation.Interfaces;
 using Arthea.Util;
 
 namespace Arthea.Continents.Areas.Rooms.Exits
@@ -11,7 +14,7 @@ namespace Arthea.Continents.Areas.Rooms.Exits
     /// <summary>
     /// A room's exits, at most one per direction.
     /// </summary>
-    public class ExitList : Dictionary<Direction, Exit>, IXmlSerializable
+    public class ExitList : Dictionary<Direction, Exit>, IXmlSerializable, ICustomEdit
     {
         /// <summary>
         /// Null when there is no exit that way.
@@ -45,6 +48,36 @@ namespace Arthea.Continents.Areas.Rooms.Exits
 
             return null;
         }
+
+        /// <summary>
+        /// One line per exit, as Exit.ToString gives it.
+        /// </summary>
+        public override string ToString( )
+        {
+            return string.Join(Environment.NewLine, new List<Exit>(Values).ConvertAll(e => e.ToString()).ToArray());
+        }
+
+        #region ICustomEdit Members
+
+        /// <summary>
+        /// OLC: "&lt;direction&gt; &lt;room id&gt;" makes the exit that way lead to the room.
+        /// </summary>
+        public void CustomEdit( Player player, OlcField editor, String argument )
+        {
+            String word = argument.FirstArg();
+            uint id;
+            string dir = word ? Array.Find(Enum.GetNames(typeof(Direction)), d => word.IsPrefixOf(d)) : null;
+            if (dir == null || !uint.TryParse(argument, out id))
+            {
+                player.WriteLine("Syntax: {0} <direction> <room id>", editor.Name);
+                return;
+            }
+
+            Add(new Exit(id, (Direction)Enum.Parse(typeof(Direction), dir)));
+            player.WriteLine("Exit {0} now leads to room {1}.", dir.ToLower(), id);
+        }
+
+        #endregion
 
         #region IXmlSerializable Members
 
