@@ -607,7 +607,7 @@ namespace Genesis
 
         private void menuConditionExit_Click(object sender, System.EventArgs e)
         {
-
+            AddCondition("has_exit[]");
         }
 
         private void buttonCondition_Click(object sender, System.EventArgs e)
@@ -787,10 +787,10 @@ namespace Genesis
                     }
                     else
                         return false;
-                    // val starts equal to setor, and a condition fails when val ends equal to
+                    // val starts false, and a condition fails when val ends equal to
                     // setor. A plain condition must therefore set val to true, and a negated one
                     // must leave it false.
-                    val = setor;
+                    val = false;
                     switch (statement)
                     {
                         case "random":
