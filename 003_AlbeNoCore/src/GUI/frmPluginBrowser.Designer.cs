@@ -238,9 +238,9 @@ namespace AlbeNo.Core.GUI
 
     private void frmPluginBrowser_Load(object sender, System.EventArgs e)
     {
-      pnlLocType.Enabled = false;
+      pnlLocType.Enabled = true;
       pnlLocFile.Enabled = false;
-      pnlSourceFormat.Enabled = true;
+      pnlSourceFormat.Enabled = false;
     }
 
     private void optSourceFormat_CheckedChanged(object sender, System.EventArgs e)
