@@ -16,6 +16,8 @@ namespace Tests.AlbeNoCore
 				int value = roll.GenerateValue();
 				Assert.InRange(value, roll.MinVal, roll.MaxVal);
 			}
+			roll.FromString("3d6");
+			Assert.Equal(new[] { 0, 3, 6 }, new[] { roll.RollPlus, roll.NumRolls, roll.SizeDie });
 		}
 	}
 }

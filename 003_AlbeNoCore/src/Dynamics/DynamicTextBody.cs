@@ -52,9 +52,9 @@ namespace AlbeNo.Core.Dynamics
 			// The page engine expects an application instance on the context, and processing can
 			// fail without one.
 			thisWorkingContext.ApplicationInstance = new System.Web.HttpApplication();
-			// Remove(0,2) drops the first two characters of the path, such as a drive prefix like
-			// "C:", to form the virtual path. This assumes an absolute Windows path.
-			thisWorkingContext.Handler = System.Web.UI.PageParser.GetCompiledPageInstance(thisWorkingAspxFile.Remove(0,2), thisWorkingAspxFile, thisWorkingContext);
+			// The virtual path is the full path without its drive prefix ("C:" on Windows, none
+			// elsewhere).
+			thisWorkingContext.Handler = System.Web.UI.PageParser.GetCompiledPageInstance(thisWorkingAspxFile.Remove(0, System.IO.Path.GetPathRoot(thisWorkingAspxFile).Length - 1), thisWorkingAspxFile, thisWorkingContext);
 			thisWorkingContext.Handler.ProcessRequest(thisWorkingContext);
 			// The writer must be closed before the file is read back, or buffered output may be
 			// missing.

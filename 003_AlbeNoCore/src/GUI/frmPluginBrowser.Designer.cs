@@ -238,9 +238,9 @@ namespace AlbeNo.Core.GUI
 
     private void frmPluginBrowser_Load(object sender, System.EventArgs e)
     {
-      pnlLocType.Enabled = true;
+      pnlLocType.Enabled = false;
       pnlLocFile.Enabled = false;
-      pnlSourceFormat.Enabled = false;
+      pnlSourceFormat.Enabled = true;
     }
 
     private void optSourceFormat_CheckedChanged(object sender, System.EventArgs e)

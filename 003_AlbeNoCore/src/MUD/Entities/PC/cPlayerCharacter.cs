@@ -2,11 +2,14 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using System.IO;
+using System.Xml;
 using System.Xml.Serialization;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using AlbeNo.Core.MUD.Entities.Common;
 using AlbeNo.Core.MUD.Interaction.Affects.Types;
+using AlbeNo.Core.MUD.Interaction.Affects.Types.Character;
+using static AlbeNo.Core.MUD.Math.Randomization;
 
 namespace AlbeNo.Core.MUD.Entities.PC
 {
@@ -63,14 +66,13 @@ namespace AlbeNo.Core.MUD.Entities.PC
 
 		/// <summary>
 		/// Hides the base property. It returns the race only when its runtime type is exactly
-		/// cRace; a subclass gives null. base.Race must be set before reading, since GetType on
-		/// null throws.
+		/// cRace; a subclass or no race gives null.
 		/// </summary>
 		public new cRace Race
 		{
 			get
 			{
-                if (base.Race.GetType() == typeof(cRace)) return (cRace)base.Race;
+                if (base.Race != null && base.Race.GetType() == typeof(cRace)) return (cRace)base.Race;
                 return null;
 			}
 
@@ -78,13 +80,13 @@ namespace AlbeNo.Core.MUD.Entities.PC
 		}
 
         /// <summary>
-        /// Same rule as Race: only an exact cClass is returned, and base.Class must be set.
+        /// Same rule as Race: only an exact cClass is returned, otherwise null.
         /// </summary>
         public new cClass Class
 		{
 			get
 			{
-                if (base.Class.GetType() == typeof(cClass)) return (cClass)base.Class;
+                if (base.Class != null && base.Class.GetType() == typeof(cClass)) return (cClass)base.Class;
 			    return null;
 			}
 
@@ -162,10 +164,67 @@ namespace AlbeNo.Core.MUD.Entities.PC
 		int ICharacter.modWeight { get { return GetModAttr(AlbeNo.Core.MUD.Interaction.Affects.Types.Character.eAffectableAttributes.Weight); } }
 		ICharacterClass ICharacter.Class { get { return null; } }						// The class that this character is currently
 		ICharacterRace ICharacter.Race { get { return null; } }							// The race that this character is
-		void ICharacter.WriteToFile(FileStream vFP) { }
-		void ICharacter.WriteToFile(string vFileName) { }
-		void ICharacter.ReadFromFile(FileStream vFP) { }
-		void ICharacter.ReadFromFile(string vFileName) { }
+		/// <summary>
+		/// Writes the name, password, race and class by name, the dice of the base rolls and the
+		/// base and modified value of every attribute as XML.
+		/// </summary>
+		void ICharacter.WriteToFile(FileStream vFP)
+		{
+			XmlTextWriter vXW = new XmlTextWriter(vFP, System.Text.Encoding.UTF8);
+			vXW.WriteStartElement("PlayerCharacter");
+			vXW.WriteElementString("Name", pName);
+			vXW.WriteElementString("Password", pPassword);
+			if (Race != null) vXW.WriteElementString("Race", Race.Name);
+			if (Class != null) vXW.WriteElementString("Class", Class.Name);
+			if (pBaseHitRoll != null) vXW.WriteElementString("HitRoll", pBaseHitRoll.ToString());
+			if (pBaseDamRoll != null) vXW.WriteElementString("DamRoll", pBaseDamRoll.ToString());
+			foreach (eAffectableAttributes vAttr in Enum.GetValues(typeof(eAffectableAttributes)))
+			{
+				vXW.WriteStartElement("Attr");
+				vXW.WriteAttributeString("Name", vAttr.ToString());
+				// The base roll bonuses are those of the dice written above.
+				if (vAttr != eAffectableAttributes.DamRollPlus && vAttr != eAffectableAttributes.HitRollPlus)
+					vXW.WriteAttributeString("Base", GetBaseAttr(vAttr).ToString());
+				vXW.WriteAttributeString("Mod", GetModAttr(vAttr).ToString());
+				vXW.WriteEndElement();
+			}
+			vXW.WriteEndElement();
+			vXW.Flush();
+		}
+
+		void ICharacter.WriteToFile(string vFileName)
+		{
+			using (FileStream vFP = new FileStream(vFileName, FileMode.Create)) ((ICharacter)this).WriteToFile(vFP);
+		}
+
+		/// <summary>
+		/// Reads what WriteToFile wrote. The race is looked up among DefaultRaces and set without
+		/// applying it again, as the stored values already hold it; the class is a new cClass of
+		/// the stored name.
+		/// </summary>
+		void ICharacter.ReadFromFile(FileStream vFP)
+		{
+			XmlDocument vDoc = new XmlDocument();
+			vDoc.Load(vFP);
+			XmlElement vRoot = vDoc.DocumentElement;
+			pName = vRoot["Name"].InnerText;
+			pPassword = vRoot["Password"].InnerText;
+			if (vRoot["Race"] != null) Race = DefaultRaces.AllDefaultRaces.GetMatchTo(new cRaceRef(vRoot["Race"].InnerText));
+			if (vRoot["Class"] != null) { Class = new cClass(); Class.Name = vRoot["Class"].InnerText; }
+			if (vRoot["HitRoll"] != null) { pBaseHitRoll = new cDiceRoll(0, 0, 0); pBaseHitRoll.FromString(vRoot["HitRoll"].InnerText); }
+			if (vRoot["DamRoll"] != null) { pBaseDamRoll = new cDiceRoll(0, 0, 0); pBaseDamRoll.FromString(vRoot["DamRoll"].InnerText); }
+			foreach (XmlElement vAttrEl in vRoot.GetElementsByTagName("Attr"))
+			{
+				eAffectableAttributes vAttr = (eAffectableAttributes)Enum.Parse(typeof(eAffectableAttributes), vAttrEl.GetAttribute("Name"));
+				if (vAttrEl.HasAttribute("Base")) SetBaseAttr(vAttr, int.Parse(vAttrEl.GetAttribute("Base")));
+				SetModAttr(vAttr, int.Parse(vAttrEl.GetAttribute("Mod")));
+			}
+		}
+
+		void ICharacter.ReadFromFile(string vFileName)
+		{
+			using (FileStream vFP = new FileStream(vFileName, FileMode.Open)) ((ICharacter)this).ReadFromFile(vFP);
+		}
 
 		#endregion
 

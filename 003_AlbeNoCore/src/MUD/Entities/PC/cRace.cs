@@ -182,8 +182,8 @@ namespace AlbeNo.Core.MUD.Entities.PC
 																				modCha,      false, opA);
 							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Lck, 
 																				modLck,      false, opA);
-							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Age, 
-																				MaxAge.GenerateValue(), false, opS);
+							cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.CurAge, 
+																				StartAge.GenerateValue(), false, opS);
 	                        
 
 							if(baseChar.baseGender == eGender.Male)
@@ -251,7 +251,7 @@ namespace AlbeNo.Core.MUD.Entities.PC
 
 					// Age, height and weight are set to zero rather than restored, since the
 					// rolled values are not kept.
-					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.Age, 
+					cCharacterAttributeAffect.ApplyPermanentAffect(Ch, sourceId, eAffectableAttributes.CurAge, 
 																		0,      false, opA);
 					
 					// reset height and weight to zero

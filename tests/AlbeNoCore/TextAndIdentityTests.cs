@@ -1,0 +1,31 @@
+using System;
+using AlbeNo.Core.MUD.Text;
+using AlbeNo.Core.Security.Identity;
+using Xunit;
+
+namespace Tests.AlbeNoCore
+{
+	public class TextAndIdentityTests
+	{
+		[Fact]
+		public void TextGridWrapsOnlyTextWiderThanItsWidth()
+		{
+			Assert.Equal("abc\r\ndef\r\ngh", new TextGrid("abcdefgh", "\r\n", 4).WrappedText);
+			Assert.Equal("ab", new TextGrid("ab", "\r\n", 4).WrappedText);
+			Assert.Equal(new[] { "abc", "def", "gh" }, TextGrid.TextLines("abc\r\ndef\r\ngh", "\r\n"));
+		}
+
+		[Fact]
+		public void EvidenceIsEqualOnlyWithSameNameGuidAndPassword()
+		{
+			Guid vGuid = Guid.NewGuid();
+			UserIdentityEvidence vId = new UserIdentityEvidence("thorin", vGuid, "mithril");
+			Assert.True(vId == new UserIdentityEvidence("thorin", vGuid, "mithril"));
+			Assert.True(vId != new UserIdentityEvidence("thorin", vGuid, "gold"));
+			Assert.False(vId.Equals((IUserIdentityEvidence)new UserIdentityEvidence("thorin", Guid.NewGuid(), "mithril")));
+			Assert.Equal(32, vId.HashedPassword.Length);
+			Assert.Equal(vId.HashedPassword, new UserIdentityEvidence("balin", Guid.NewGuid(), "mithril").HashedPassword);
+			Assert.NotEqual(vId.HashedPassword, new UserIdentityEvidence("thorin", vGuid, "gold").HashedPassword);
+		}
+	}
+}
