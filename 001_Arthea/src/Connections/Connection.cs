@@ -161,9 +161,12 @@ namespace Arthea.Connections {
 			if ( closed ) {
 				return;
 			}
-			read();
+			if ( state != ConnectionState.Disconnected ) {
+				read();
+			}
 			if ( state != ConnectionState.Disconnected && lines.Count > 0 && DateTime.Now >= waitUntil ) {
 				handling = true;
+				sentPrompt = false;
 				try {
 					handle( lines.Dequeue() );
 				} catch ( Exception ex ) {
@@ -218,11 +221,11 @@ namespace Arthea.Connections {
 			} catch ( SocketException ) {
 			}
 			Log.Info( "Lost link: {0}.", player != null ? player.Name : "(no name)" );
+			output.SetLength( 0 );
+			state = ConnectionState.Disconnected;
 			if ( player != null && Lists.Players.Contains( player ) ) {
 				player.Save();
 			}
-			output.SetLength( 0 );
-			state = ConnectionState.Disconnected;
 		}
 
 		/// <summary>
