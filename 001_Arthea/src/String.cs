@@ -1,5 +1,5 @@
 using System;
-using System.Text;
+using System.Xml.Serialization;
 
 namespace Arthea
 {
@@ -11,9 +11,26 @@ namespace Arthea
     {
         private string value;
 
+        /// <summary>
+        /// For deserialization.
+        /// </summary>
+        public String() : this("")
+        {
+        }
+
         public String(string value)
         {
             this.value = value ?? "";
+        }
+
+        /// <summary>
+        /// The text, as XML stores it.
+        /// </summary>
+        [XmlText]
+        public string Text
+        {
+            get { return value; }
+            set { this.value = value ?? ""; }
         }
 
         public static implicit operator string(String str)
