@@ -58,6 +58,7 @@ namespace Arthea.Util {
 				sb[0] = char.ToUpper( sb[0] );
 			}
 			to.WriteLine( (object) sb.ToString() );
+			Scripts.ScriptList.HandleTrigger( actor, arg1, arg2, to, sb.ToString() );
 		}
 
 		/// <summary>
