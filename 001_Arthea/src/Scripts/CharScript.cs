@@ -34,7 +34,7 @@ namespace Arthea.Scripts
 			Character target = new NonPlayer(index);
 			target.Attach();
 
-			from.Room.Characters.Add(target);
+			target.Room = from.Room;
 		}
 		public void Echo(Character from, String argument)
 		{
@@ -78,7 +78,7 @@ namespace Arthea.Scripts
 			// Items with no default wear location are dropped in the room; wearable ones go into
 			// the character's carried items.
 			if (item.DefaultWearLocation == WearLocation.None)
-				from.Room.Items.Add(item);
+				item.Room = from.Room;
 			else
 				from.Carrying.Add(item);
 		}

@@ -34,7 +34,7 @@ namespace Arthea.Scripts
 			Character target = new NonPlayer(index);
 			target.Attach();
 
-			from.Room.Characters.Add(target);
+			target.Room = from.Room;
 		}
 		public void Echo(Item from, String argument)
 		{
@@ -76,7 +76,7 @@ namespace Arthea.Scripts
 			Item item = new Item(index);
 			item.Attach();
 
-			from.Room.Items.Add(item);
+			item.Room = from.Room;
 		}
 		protected override bool InterpretCommand(IScriptable from, String cmd, String argument)
 		{

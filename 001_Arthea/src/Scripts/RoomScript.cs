@@ -34,7 +34,7 @@ namespace Arthea.Scripts
 			Character target = new NonPlayer(index);
 			target.Attach();
 
-			from.Characters.Add(target);
+			target.Room = from;
 		}
 		public void Echo(Room room, String argument)
 		{
@@ -73,7 +73,7 @@ namespace Arthea.Scripts
 			Item item = new Item(index);
 			item.Attach();
 
-			room.Items.Add(item);
+			item.Room = room;
 		}
 		protected override bool InterpretCommand(IScriptable from, String cmd, String argument)
 		{

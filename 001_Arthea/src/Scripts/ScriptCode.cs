@@ -57,7 +57,6 @@ namespace Arthea.Scripts
 
 		public void CustomEdit(Player player, OlcField editor, String argument)
 		{
-			player.WriteLine("Enter the script, one line each; end with @ on a line of its own.");
 			player.Connection.Compose(text, newText =>
 			{
 				text = newText;
