@@ -2,6 +2,10 @@ using System.Windows.Forms;
 using AlbeNo.Core.GUI;
 using Xunit;
 
+// mono's Windows Forms keeps static state that is not thread-safe (building two file dialogs at once
+// can throw), so test classes that build forms must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests.AlbeNoCore
 {
 	public class PluginBrowserTests
