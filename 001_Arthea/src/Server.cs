@@ -110,7 +110,17 @@ namespace Arthea
         {
             Lists.Players.Save();
             foreach (Connection conn in Lists.Connections.ToArray())
-                conn.Close();
+            {
+                // After a reboot the links were handed to the new process and their sockets closed.
+                try
+                {
+                    conn.Close();
+                }
+                catch (Exception ex)
+                {
+                    Log.Warn("Shutdown: closing a link: {0}", ex.Message);
+                }
+            }
             Lists.Connections.Clear();
             Log.Info("Shutdown complete.");
         }
@@ -161,7 +171,13 @@ namespace Arthea
             {
                 try
                 {
-                    Lists.Connections.Add(new Connection(new Socket(pair.Value), Player.Load(pair.Key)));
+                    var socket = new Socket(pair.Value);
+                    // Mono packs only the old process's descriptor number, which here may be
+                    // nothing or another socket: a player's link sits on the game port.
+                    var local = socket.LocalEndPoint as IPEndPoint;
+                    if (local == null || local.Port != config.Port)
+                        throw new SocketException((int)SocketError.NotSocket);
+                    Lists.Connections.Add(new Connection(socket, Player.Load(pair.Key)));
                 }
                 catch (Exception ex)
                 {
