@@ -38,10 +38,14 @@ namespace Arthea.Boards
         }
 
         /// <summary>
-        /// On a personal board only the sender and the players named in To see a note.
+        /// An admin board's notes are for admins; on a personal board only the sender and the
+        /// players named in To see a note.
         /// </summary>
         public bool CanRead(Player player, Note note)
         {
+            if (Flag.Has(ReadPermission, BoardPermissions.Admin) && !player.IsAdmin())
+                return false;
+
             if (!Flag.Has(ReadPermission, BoardPermissions.Personal) || note.From == player.Name)
                 return true;
 

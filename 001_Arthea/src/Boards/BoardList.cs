@@ -29,14 +29,15 @@ namespace Arthea.Boards
         }
 
         /// <summary>
-        /// The board new players start on; a server without boards gets a "General" one.
+        /// The "General" board, where new players start; it is made when no file holds it.
         /// </summary>
         public static Board DefaultBoard()
         {
-            if (boards.Count == 0)
-                boards.Add(new Board("General"));
+            Board board = FindName("General");
+            if (board == null)
+                boards.Add(board = new Board("General"));
 
-            return boards[0];
+            return board;
         }
 
         public static Board FindName(string name)
