@@ -399,7 +399,7 @@ namespace Arthea.Connections {
 					state = ConnectionState.GetRace;
 					break;
 				case ConnectionState.GetRace:
-					Races.Race race = RaceList.FindPlayerRaceName( arg );
+					Race race = RaceList.FindPlayerRaceName( arg );
 					if ( race == null ) {
 						WriteLine( "That is not a race. Choose one of:" );
 						Write( RaceList.ToString() );
@@ -407,7 +407,6 @@ namespace Arthea.Connections {
 					}
 					player.Race = race;
 					player.Level = Levels.Start;
-					player.Room = Lists.Rooms[1];
 					Log.Info( "New player: {0}.", player.Name );
 					motd();
 					break;
@@ -488,7 +487,13 @@ namespace Arthea.Connections {
 			state = ConnectionState.ReadMOTD;
 		}
 
+		/// <summary>
+		/// A new player starts in room 1, a returning one in its saved room.
+		/// </summary>
 		void enterGame() {
+			if ( player.Room == null ) {
+				player.Room = Lists.Rooms[1];
+			}
 			player.Attach();
 			player.Login = DateTime.Now;
 			state = ConnectionState.Playing;
