@@ -1,4 +1,5 @@
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests.Arthea
@@ -15,7 +16,8 @@ namespace Tests.Arthea
 	{
 		/// <summary>
 		/// A small ROM area: a mobile, an object of each kind the importer converts, two rooms
-		/// joined by exits, resets, a shop, a special, a social and a help.
+		/// joined by exits, resets (a second guard reset that finds its guard there already, two
+		/// guards in the hall), a shop, a special, a social and a help.
 		/// </summary>
 		const string RomArea = @"#AREADATA
 Name Test Zone~
@@ -183,9 +185,11 @@ S
 M 0 3000 1 3001 1
 E 1 3001 0 16
 G 1 3013 0
+M 0 3000 1 3001 1
 O 0 3002 0 3001
 P 0 3003 0 3002 1
 O 0 3012 0 3002
+M 0 3000 2 3002 2
 D 0 3001 0 1
 S
 
@@ -249,7 +253,7 @@ This is the test help.
 				Assert.Contains("imported 1 characters.", report);
 				Assert.Contains("imported 13 items.", report);
 				Assert.Contains("imported 2 rooms.", report);
-				Assert.Contains("imported 6 resets.", report);
+				Assert.Contains("imported 8 resets.", report);
 				client.ReadAll();
 				Assert.Contains("You beam.", client.Send("beam", "> "));
 				Assert.Contains("This is the test help.", client.Send("help testhelp", "> "));
@@ -259,7 +263,7 @@ This is the test help.
 				client.Send("done", "> ");
 				string square = client.Send("north", "> ");
 				Assert.Contains("Temple Square", square);
-				Assert.Contains("A cityguard stands here.", square);
+				Assert.Single(Regex.Matches(square, "A cityguard stands here."));
 				Assert.Contains("A bag lies here.", square);
 				Assert.Contains("World saved.", client.Send("save world", "> "));
 			}
@@ -271,10 +275,12 @@ This is the test help.
 			server.Restart();
 			using (var client = server.Login("Builder"))
 			{
-				Assert.Contains("You stand in a square before the temple.", client.Send("look", "> "));
-				Assert.Contains("A cityguard stands here.", client.Send("look", "> "));
+				string square = client.Send("look", "> ");
+				Assert.Contains("You stand in a square before the temple.", square);
+				Assert.Single(Regex.Matches(square, "A cityguard stands here."));
 				string hall = client.Send("north", "> ");
 				Assert.Contains("Inner Hall", hall);
+				Assert.Equal(2, Regex.Matches(hall, "A cityguard stands here.").Count);
 				Assert.Contains("A bench stands here.", hall);
 			}
 			Assert.Contains("<ToRoom>3001</ToRoom>", File.ReadAllText(Path.Combine(server.Folder, "lib", "area", "void.xml")));
