@@ -52,12 +52,15 @@ namespace Arthea.Continents.Areas.Rooms
         }
         private readonly CharList characters = new CharList();
 
+        /// <summary>
+        /// Empty, not null, until a builder writes one, so a new room can be looked at.
+        /// </summary>
         public string Description
         {
             get { return description; }
             set { description = value; }
         }
-        private string description;
+        private string description = string.Empty;
 
         public ExitList Exits
         {
