@@ -206,6 +206,26 @@ namespace Tests.Arthea
 		}
 
 		[Fact]
+		public void ASkillsWaitHoldsTheNextCommand()
+		{
+			using (var client = server.NewCharacter("Kicker"))
+				client.Send("quit", "Good-bye!");
+			var doc = XDocument.Load(server.PlayerFile("Kicker"));
+			doc.Root.Element("Level").Value = "10";
+			doc.Root.Element("Class").Value = "Thief";
+			doc.Root.Element("Learned").Add(new XElement("Skill", new XAttribute("name", "kick"), new XAttribute("value", 75)));
+			doc.Save(server.PlayerFile("Kicker"));
+			using (var client = server.Login("Kicker"))
+			{
+				var started = DateTime.Now;
+				client.SendLine("kick nobody");
+				client.SendLine("say done");
+				Assert.Contains("They aren't here.", client.ReadUntil("You say 'done'"));
+				Assert.True(DateTime.Now - started >= TimeSpan.FromMilliseconds(700));
+			}
+		}
+
+		[Fact]
 		public void LoginAsksAgainOnBadAnswers()
 		{
 			using (var client = server.Connect())
