@@ -20,12 +20,15 @@ namespace Tests.Arthea
 		readonly StringBuilder output = new StringBuilder();
 		Process process;
 
+		readonly string options;
+
 		/// <summary>
-		/// Starts the server on port, with reboot recovery on port + 1.
+		/// Starts the server on port, with reboot recovery on port + 1, and any other options.
 		/// </summary>
-		public ArtheaServer(int port)
+		public ArtheaServer(int port, string options = "")
 		{
 			Port = port;
+			this.options = options;
 			Folder = Path.Combine(Path.GetTempPath(), "arthea-" + port + "-" + Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(Path.Combine(Folder, "etc"));
 			string etc = FindRepoPath("002_ArtheaConsole/etc");
@@ -66,7 +69,7 @@ namespace Tests.Arthea
 		public void Start()
 		{
 			string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ArtheaConsole.exe");
-			var info = new ProcessStartInfo("mono", "\"" + exe + "\" --port " + Port + " --rport " + (Port + 1))
+			var info = new ProcessStartInfo("mono", "\"" + exe + "\" --port " + Port + " --rport " + (Port + 1) + " " + options)
 			{
 				WorkingDirectory = Folder,
 				UseShellExecute = false,
