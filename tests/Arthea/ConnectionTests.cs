@@ -241,9 +241,9 @@ namespace Tests.Arthea
 				Assert.Contains("Keep these stats?", client.Send("n", "Keep these stats?"));
 				client.Send("y", "Choose a class");
 				Assert.Contains("That is not a class.", client.Send("Bard", "Choose a class"));
-				client.Send("Thief", "Choose a race");
+				client.Send("thief", "Choose a race");
 				Assert.Contains("That is not a race.", client.Send("elf", "Choose a race"));
-				client.Send("human", "[Hit enter to continue]");
+				client.Send("Human", "[Hit enter to continue]");
 				Assert.Contains("Welcome to Arthea, Chooser.", client.Send("", "> "));
 			}
 		}

@@ -389,7 +389,8 @@ namespace Arthea.Connections {
 					state = ConnectionState.GetClass;
 					break;
 				case ConnectionState.GetClass:
-					player.Class = ClassList.FindName( arg );
+					// Class names are capitalised and race names lower case, whatever the player types.
+					player.Class = ClassList.FindName( arg.Capitalize( true ) );
 					if ( player.Class == null ) {
 						WriteLine( "That is not a class. Choose one of:" );
 						Write( ClassList.ToString() );
@@ -399,7 +400,7 @@ namespace Arthea.Connections {
 					state = ConnectionState.GetRace;
 					break;
 				case ConnectionState.GetRace:
-					Race race = RaceList.FindPlayerRaceName( arg );
+					Race race = RaceList.FindPlayerRaceName( arg.ToString().ToLower() );
 					if ( race == null ) {
 						WriteLine( "That is not a race. Choose one of:" );
 						Write( RaceList.ToString() );
