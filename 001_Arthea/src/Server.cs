@@ -143,6 +143,8 @@ namespace Arthea
             for (int tries = 0; ; tries++)
             {
                 var listener = new TcpListener(IPAddress.Any, config.Port);
+                // Links closed a moment ago (TIME_WAIT) must not keep a restarted server off its port.
+                listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
                 try
                 {
                     listener.Start();

@@ -317,7 +317,7 @@ namespace Arthea.Connections.Players {
 			if ( connection.Flags.Has( ConFlags.MXP ) ) {
 				connection.WriteToSocket( new byte[] { Telnet.IAC, 25, 0 } );
 			} else if ( !this.Connection.Flags.Has( ConFlags.EOR ) ) {
-				connection.WriteToSocket( Telnet.GA );
+				connection.WriteToSocket( new byte[] { Telnet.IAC, Telnet.GA } );
 			}
 
 			this.Connection.SentPrompt = true;
