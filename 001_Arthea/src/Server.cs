@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.InteropServices;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Threading;
@@ -134,6 +135,9 @@ namespace Arthea
             Persistance.Save(Paths.ServerConfigFile, config);
         }
 
+        [DllImport("libc", SetLastError = true)]
+        private static extern int setsockopt(IntPtr socket, int level, int name, ref int value, int length);
+
         /// <summary>
         /// After a reboot the old process still holds the port until it has handed over its
         /// links, so binding is tried again until it is free.
@@ -143,8 +147,12 @@ namespace Arthea
             for (int tries = 0; ; tries++)
             {
                 var listener = new TcpListener(IPAddress.Any, config.Port);
-                // Links closed a moment ago (TIME_WAIT) must not keep a restarted server off its port.
-                listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                // Links closed a moment ago (TIME_WAIT) must not keep a restarted server off its port
+                // on Linux. SO_REUSEADDR is set directly: mono's ReuseAddress also sets SO_REUSEPORT,
+                // which would let a second server listen on the same port.
+                int on = 1;
+                if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    setsockopt(listener.Server.Handle, 1, 2, ref on, sizeof(int));
                 try
                 {
                     listener.Start();
