@@ -287,6 +287,25 @@ This is the test help.
 		}
 
 		[Fact]
+		public void ContinentsAndAreasUnderLibAreLoadedAtBoot()
+		{
+			using (var client = Admin("Keeper", "save"))
+				Assert.Contains("World saved.", client.Send("save world", "> "));
+			string lib = Path.Combine(server.Folder, "lib");
+			File.WriteAllText(Path.Combine(lib, "continent", "northland.xml"),
+				"<Continent><Name>Northland</Name><DefaultAreaType>Hills</DefaultAreaType></Continent>");
+			File.WriteAllText(Path.Combine(lib, "area", "vale.xml"), "<Area><BaseId>7000</BaseId><MaxId>7099</MaxId>"
+				+ "<Name>Frost Vale</Name><Description>cold</Description><Continent>Northland</Continent></Area>");
+			server.Restart();
+			using (var client = server.NewCharacter("Walker"))
+			{
+				string areas = client.Send("areas", "> ");
+				Assert.Matches("In Northland:\\s+Frost Vale: cold", areas);
+				Assert.Matches("Other areas:\\s+The Void", areas);
+			}
+		}
+
+		[Fact]
 		public void ImportErrorsAreReportedAndTheServerGoesOn()
 		{
 			WriteFile("bad.are", "#AREADATA\nName Bad~\nVNums 5000 5099\nEnd\n#BOGUS\n#$\n");
