@@ -1,5 +1,8 @@
 namespace Arthea.Affects
 {
+    using System;
+    using System.Reflection;
+    using System.Text;
     using System.Xml.Serialization;
 
     using Arthea.Abilities;
@@ -69,13 +72,23 @@ namespace Arthea.Affects
 
         #region Public Methods
 
+        /// <summary>
+        /// E.g. "kick: modifies AC by -2, for 3 more ticks"; a flag is named by its AffectFlags
+        /// constant.
+        /// </summary>
         public override string ToString( )
         {
-            return string.Format("{0}: {1}{2} by {3}, {4}",
-                source != null ? source.Name : "affect",
-                flag != AffectFlags.None ? new AffectFlags(flag) + " " : "",
-                what, modifier,
-                duration < 0 ? "permanently" : "for " + duration + " more ticks");
+            var sb = new StringBuilder(source != null ? source.Name : "affect");
+            if (flag != AffectFlags.None)
+            {
+                FieldInfo name = Array.Find(typeof(AffectFlags).GetFields(BindingFlags.Public | BindingFlags.Static),
+                    f => (ulong)f.GetValue(null) == flag);
+                sb.Append(": ").Append(name != null ? name.Name : flag.ToString());
+            }
+            if (what != AffectType.None)
+                sb.AppendFormat(": modifies {0} by {1}", what, modifier);
+            sb.Append(duration < 0 ? ", permanently" : ", for " + duration + " more ticks");
+            return sb.ToString();
         }
 
         #endregion
