@@ -3,6 +3,7 @@ using System.Xml.Serialization;
 
 using Arthea.Affects;
 using Arthea.Continents.Areas.Characters.Enums;
+using Arthea.Creation.Attributes;
 using Arthea.Races;
 using Arthea.Scripts;
 using Arthea.Scripts.Interfaces;
@@ -140,6 +141,7 @@ namespace Arthea.Continents.Areas.Characters
         private Position position = Position.Standing;
 
         [XmlIgnore]
+        [EditShow]
         public Race Race
         {
             get { return race; }
