@@ -33,10 +33,15 @@ namespace Tests.Arthea
 		public void AdminLockKeepsOutPlayersButNotAdmins()
 		{
 			using (server.NewCharacter("Plain")) { }
-			MakeAdmin(server, "Locker", "adminlock");
+			MakeAdmin(server, "Locker", "adminlock", "save");
 			using (var admin = server.Login("Locker"))
 			{
 				Assert.Contains("Admin lock activated.", admin.Send("adminlock", "> "));
+				admin.Send("save world", "World saved.");
+			}
+			server.Restart();
+			using (var admin = server.Login("Locker"))
+			{
 				using (var client = server.Connect())
 				{
 					client.ReadUntil("name");
