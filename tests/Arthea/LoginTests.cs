@@ -74,7 +74,9 @@ namespace Tests.Arthea
 				Assert.Contains("Say what?", client.Send("say", "> "));
 				Assert.Contains("You can't go in that direction.", client.Send("n", "> "));
 				Assert.Contains("Huh?", client.Send("xyzzy", "> "));
-				Assert.Contains("Autolook", client.Send("autol", "> "));
+				Assert.DoesNotContain("Limbo", client.Send("", "> "));
+				Assert.Contains("Autolook enabled.", client.Send("autol", "> "));
+				Assert.Contains("+-----------+ You are floating in darkness.", client.Send("", "> "));
 			}
 		}
 
