@@ -630,7 +630,7 @@ namespace Genesis
 			while (valid)
 			{
 				valid = false;
-				if (lists.ContainsKey("any[" + i.ToString() + "]:long"))
+				if (lists.ContainsKey("any[" + i.ToString() + "]"))
 					valid = true;
 				if (valid)
 					i++;

@@ -117,6 +117,8 @@ namespace Tests.Genesis
 				Click(setter, "buttonNew");
 				ListBox conditions = (ListBox)Get(setter, "listConditions");
 				Assert.Equal(new[] { "any[1]", "has_exit[e]" }, conditions.Items.Cast<string>());
+				((MenuItem)Get(setter, "menuConditionAny")).PerformClick();
+				Assert.Equal("any[2]", condition.Text);
 				conditions.SelectedIndex = 1;
 				Assert.Equal("has_exit[e]", condition.Text);
 				Assert.Equal(new[] { "short:Corridor|custom:zone^2" }, ((ListBox)Get(setter, "listTexts")).Items.Cast<string>());
