@@ -80,7 +80,10 @@ namespace Arthea.Scripts
 			if (item.DefaultWearLocation == WearLocation.None)
 				item.Room = from.Room;
 			else
+			{
 				from.Carrying.Add(item);
+				item.CarriedBy = from;
+			}
 		}
 		protected override bool InterpretCommand(IScriptable from, String cmd, String argument)
 		{
