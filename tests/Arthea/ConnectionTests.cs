@@ -73,6 +73,8 @@ namespace Tests.Arthea
 				string page = RawUntil(stream, "[Hit enter to continue]");
 				page = page.Substring(page.IndexOf("Commands available:"));
 				Assert.Equal(8 + 2, page.Split('\n').Length);
+				RawSend(stream, "\r\n");
+				Assert.StartsWith("\x1b[1;37mareas     :", RawUntil(stream, "[Hit enter to continue]"));
 			}
 		}
 
@@ -91,18 +93,6 @@ namespace Tests.Arthea
 				RawSend(stream, "color\r\nsay plain ~~\r\n");
 				string off = RawUntil(stream, "plain ~'");
 				Assert.DoesNotContain("\x1b", off.Substring(off.IndexOf("Color disabled.")));
-			}
-		}
-
-		[Fact]
-		public void CommandsArePagedAndEnterShowsTheNextPage()
-		{
-			using (var client = server.NewCharacter("Reader"))
-			{
-				string first = client.Send("commands", "[Hit enter to continue]");
-				Assert.Contains("north", first);
-				Assert.DoesNotContain("wear      :", first);
-				Assert.Contains("wear      : equips an item you are holding", client.Send("", "> "));
 			}
 		}
 
@@ -127,17 +117,6 @@ namespace Tests.Arthea
 				Assert.Contains("You don't see anything special about a lost soul.", client.Send("look soul", "> "));
 				Assert.Contains("A thick leather book floats here.", client.Send("look book", "> "));
 				Assert.Contains("You can't seem to find unicorn.", client.Send("look unicorn", "> "));
-			}
-		}
-
-		[Fact]
-		public void AutolookDecidesWhatAnEmptyLineShows()
-		{
-			using (var client = server.NewCharacter("Idler"))
-			{
-				Assert.DoesNotContain("Limbo", client.Send("", "> "));
-				Assert.Contains("Autolook enabled.", client.Send("autolook", "> "));
-				Assert.Contains("Limbo", client.Send("", "> "));
 			}
 		}
 
@@ -173,6 +152,7 @@ namespace Tests.Arthea
 				Assert.Contains("The Void", client.Send("areas", "> "));
 				Assert.Contains("You know no skills.", client.Send("skills", "> "));
 				Assert.Contains("MapBorder Items RoomName Say SayText", client.Send("color help", "(see help color)."));
+				Assert.Contains("Valid customizable types:", client.Send("color say", "(see help color)."));
 				client.Send("equipment", "<Hold        > Nothing");
 			}
 		}

@@ -7,7 +7,7 @@ namespace Arthea.Connections
 		public const byte Echo = 1;
 
 		///<value>Go ahead</value>
-		public const byte GA = 3;
+		public const byte GA = 249;
 
 		///<value>Enable/Disable this protocol</value>
 		public const byte Do = 253,

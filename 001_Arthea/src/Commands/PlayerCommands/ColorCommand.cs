@@ -52,9 +52,9 @@ namespace Arthea.Commands.PlayerCommands
             }
 
             // The argument must be exactly one colour code character, optionally prefixed by '~';
-            // "~r" and "r" both set the same code, anything longer shows help.
+            // "~r" and "r" both set the same code, a missing or longer one shows help.
             var customColor = CustomColor.Parse(arg);
-            if ( customColor == null || (argument[0] == '~' ? argument.Length != 2 : argument.Length != 1))
+            if ( customColor == null || argument.IsEmpty || (argument[0] == '~' ? argument.Length != 2 : argument.Length != 1))
             {
                 ShowHelp(player);
                 return;
