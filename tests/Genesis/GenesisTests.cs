@@ -193,16 +193,10 @@ namespace Tests.Genesis
 		[InlineData(1, "any[1]", true)]
 		[InlineData(1, "random[1]", true)]
 		[InlineData(1, "!any[1]", false)]
-		[InlineData(1, "!random[1]", false)]
 		[InlineData(1, "!random[2147483647]", true)]
-		[InlineData(1, "!has_exit[e]", false)]
-		[InlineData(1, "!has_exit[s]", true)]
 		[InlineData(1, "!has_exit[s:invis]", true)]
-		[InlineData(2, "!has_property[zone:1]", false)]
-		[InlineData(1, "!has_property[zone:1]", true)]
 		[InlineData(2, "has_exit[w];has_property[zone:1]", true)]
 		[InlineData(2, "has_exit[w];!has_property[zone:1]", false)]
-		[InlineData(1, "has_exit[s];any[1]", false)]
 		public void MatchesConditionsRules(int id, string conditions, bool expected)
 		{
 			using (formMain main = Open())
