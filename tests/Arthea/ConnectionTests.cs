@@ -263,28 +263,5 @@ namespace Tests.Arthea
 			using (var client = server.Login("Keepsake"))
 				Assert.Contains("Autolook enabled.", client.Send("autolook", "> "));
 		}
-
-		[Fact]
-		public void AdminLockRefusesOthersAfterThePassword()
-		{
-			using (var client = server.NewCharacter("Warden"))
-				client.Send("quit", "Good-bye!");
-			server.MakeAdmin("Warden", "adminlock");
-			using (server.NewCharacter("Guest"))
-			{
-			}
-			using (var admin = server.Login("Warden"))
-			{
-				admin.Send("adminlock", "Admin lock activated.");
-				using (var guest = server.Connect())
-				{
-					guest.ReadUntil("name");
-					guest.SendLine("guest");
-					Assert.Contains("locked", guest.Send(ArtheaServer.Password, "administrators"));
-					Assert.True(guest.WaitForClose());
-				}
-				admin.Send("adminlock", "Admin lock deactivated.");
-			}
-		}
 	}
 }

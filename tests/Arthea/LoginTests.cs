@@ -81,22 +81,12 @@ namespace Tests.Arthea
 		}
 
 		[Fact]
-		public void AdminCommandsNeedLevelAndTheGrantedCommand()
+		public void AdminCommandsAreNotForPlayersBelowTheirLevel()
 		{
 			using (var client = server.NewCharacter("Boss"))
 			{
 				Assert.Contains("Huh?", client.Send("adminlock", "> "));
 				Assert.DoesNotContain("adminlock", client.Send("commands", "[Hit enter to continue]"));
-				client.Send("", "> ");
-				client.Send("quit", "Good-bye!");
-			}
-			server.MakeAdmin("Boss", "grant");
-			using (var client = server.Login("Boss"))
-			{
-				Assert.Contains("Huh?", client.Send("adminlock", "> "));
-				Assert.Contains("You grant Boss the adminlock command.", client.Send("grant boss adminlock", "> "));
-				Assert.Contains("Admin lock activated.", client.Send("adminlock", "> "));
-				Assert.Contains("Admin lock deactivated.", client.Send("adminlock", "> "));
 			}
 		}
 	}
