@@ -50,6 +50,7 @@ namespace Tests.Arthea
 				client.ReadUntil("> ");
 				Assert.EndsWith("1> ", client.Send("edit room", "> "));
 				Assert.Contains("Name set to Hall of Tests.", client.Send("name Hall of Tests", "> "));
+				Assert.Contains("No room has that id.", client.Send("exits east 99999", "> "));
 				Assert.Contains("Hall of Tests", client.Send("show", "> "));
 				Assert.Contains("Huh?", client.Send("xyzzy 5", "> "));
 				client.Send("done", "> ");
@@ -83,6 +84,8 @@ namespace Tests.Arthea
 				string id = Regex.Match(created, @"(\d+)> $").Groups[1].Value;
 				client.Send("shortdescr a small goblin", "> ");
 				Script(client, "hello", "if $n.Name == Builder", "echo $I bows to $n.", "else", "echo $I snarls.", "endif");
+				client.Send("edit char " + id, "> ");
+				Script(client, "friend", "cload " + id);
 				client.Send("edit room", "> ");
 				Script(client, "summon", "cload " + id);
 
@@ -91,6 +94,10 @@ namespace Tests.Arthea
 				Assert.Contains("The walls whisper back to Builder.", said);
 				Assert.Contains("A small goblin bows to Builder.", said);
 				Assert.DoesNotContain("snarls", said);
+				// Each goblin hearing it loads one more, while the message still goes round the room.
+				client.Send("say summon", "> ");
+				client.Send("say friend", "> ");
+				Assert.Equal(4, Regex.Matches(client.Send("look", "> "), "goblin is here").Count);
 				Assert.Contains("World saved.", client.Send("save world", "> "));
 				client.Send("quit", "Good-bye!");
 			}

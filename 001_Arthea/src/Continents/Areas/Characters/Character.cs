@@ -183,7 +183,8 @@ namespace Arthea.Continents.Areas.Characters {
 					Log.Bug("Act.Show: Bad room.");
 				}
 				if (checkRoom != null) {
-					foreach (Character rch in checkRoom.Characters) {
+					// A copy: a creature's script run by the message may load another creature here.
+					foreach (Character rch in checkRoom.Characters.ToArray()) {
 						// The actor and victim are skipped because the earlier bits already cover
 						// them.
 						if (rch != this && rch != checkChar) {

@@ -7,6 +7,7 @@ using Arthea.Connections.Players;
 using Arthea.Continents.Areas.Rooms.Enums;
 using Arthea.Creation;
 using Arthea.Creation.Interfaces;
+using Arthea.Globals;
 using Arthea.Util;
 
 namespace Arthea.Continents.Areas.Rooms.Exits
@@ -70,6 +71,11 @@ namespace Arthea.Continents.Areas.Rooms.Exits
             if (dir == null || !uint.TryParse(argument, out id))
             {
                 player.WriteLine("Syntax: {0} <direction> <room id>", editor.Name);
+                return;
+            }
+            if (!Lists.Rooms.ContainsKey(id))
+            {
+                player.WriteLine("No room has that id.");
                 return;
             }
 
