@@ -289,7 +289,7 @@ This is the test help.
 		[Fact]
 		public void ContinentsAndAreasUnderLibAreLoadedAtBoot()
 		{
-			using (var client = Admin("Keeper", "save"))
+			using (var client = Admin("Keeper", "save", "edit"))
 				Assert.Contains("World saved.", client.Send("save world", "> "));
 			string lib = Path.Combine(server.Folder, "lib");
 			File.WriteAllText(Path.Combine(lib, "continent", "northland.xml"),
@@ -302,6 +302,12 @@ This is the test help.
 				string areas = client.Send("areas", "> ");
 				Assert.Matches("In Northland:\\s+Frost Vale: cold", areas);
 				Assert.Matches("Other areas:\\s+The Void", areas);
+			}
+			using (var client = server.Login("Keeper"))
+			{
+				client.Send("edit area", "> ");
+				Assert.Contains("Continent set to Northland.", client.Send("continent north", "> "));
+				Assert.Matches("In Northland:\\s+Frost Vale: cold\\s+The Void", client.Send("areas", "> "));
 			}
 		}
 

@@ -365,7 +365,12 @@ namespace Arthea.Continents.Areas
                 player.WriteLine("No such continent.");
                 return;
             }
+            // The area moves to the new continent's list, as Attach puts it there at boot.
+            Area area = (Area)editor.BaseObj;
+            if (area.Continent != null)
+                area.Continent.Areas.Remove(area);
             editor.Value = continent;
+            continent.Areas.Add(area);
             player.WriteLine("Continent set to {0}.", continent.Name);
         }
 
