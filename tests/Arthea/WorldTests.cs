@@ -16,8 +16,9 @@ namespace Tests.Arthea
 	{
 		/// <summary>
 		/// A small ROM area: a mobile, an object of each kind the importer converts, two rooms
-		/// joined by exits, resets (a second guard reset that finds its guard there already, two
-		/// guards in the hall), a shop, a special, a social and a help.
+		/// joined by exits (and one to an area not imported), resets (a second guard reset that
+		/// finds its guard there already, two guards in the hall), a shop, a special, a social and
+		/// a help.
 		/// </summary>
 		const string RomArea = @"#AREADATA
 Name Test Zone~
@@ -164,6 +165,11 @@ A door to the north.
 ~
 ~
 1 -1 3002
+D3
+The road to Midgaard, not imported.
+~
+~
+0 -1 9999
 S
 #3002
 Inner Hall~
@@ -265,6 +271,7 @@ This is the test help.
 				Assert.Contains("Temple Square", square);
 				Assert.Single(Regex.Matches(square, "A cityguard stands here."));
 				Assert.Contains("A bag lies here.", square);
+				Assert.Contains("You can't go in that direction.", client.Send("west", "> "));
 				Assert.Contains("World saved.", client.Send("save world", "> "));
 			}
 			string saved = File.ReadAllText(Path.Combine(server.Folder, "lib", "area", "test.xml"));

@@ -18,7 +18,8 @@ namespace Arthea.Continents.Areas.Rooms.Exits
     public class ExitList : Dictionary<Direction, Exit>, IXmlSerializable, ICustomEdit
     {
         /// <summary>
-        /// Null when there is no exit that way.
+        /// Null when there is no exit that way, or when it leads to a room that is not loaded (an
+        /// imported area's link to an area not imported).
         /// </summary>
         public new Exit this[ Direction dir ]
         {
@@ -26,7 +27,7 @@ namespace Arthea.Continents.Areas.Rooms.Exits
             {
                 Exit exit;
                 TryGetValue(dir, out exit);
-                return exit;
+                return exit != null && Lists.Rooms.ContainsKey(exit.ToRoom.Id) ? exit : null;
             }
         }
 
@@ -39,13 +40,13 @@ namespace Arthea.Continents.Areas.Rooms.Exits
         }
 
         /// <summary>
-        /// The exit whose direction is named, ignoring case ("north"), or null.
+        /// The exit whose direction is named, ignoring case ("north"), or null as the indexer gives.
         /// </summary>
         public Exit FindExit( string name )
         {
             foreach (Exit exit in Values)
                 if (string.Equals(exit.Direction.ToString(), name, StringComparison.OrdinalIgnoreCase))
-                    return exit;
+                    return this[exit.Direction];
 
             return null;
         }
