@@ -324,7 +324,8 @@ This is the test help.
 			WriteFile("bad.are", "#AREADATA\nName Bad~\nVNums 5000 5099\nEnd\n#BOGUS\n#$\n");
 			WriteFile("late.are", "#AREADATA\nName Late Zone~\nVNums 5100 5199\nEnd\n#ROOMS\n#5101\nA~\nB~\n0 0 0\nD9\n~\n~\n0 -1 5101\nS\n#0\n#$\n");
 			WriteFile("stray.are", "x\n#$\n");
-			WriteFile("areas.lst", "late.are\n$\n");
+			WriteFile("help.are", "#HELPS\n0 LISTED~\nA listed help.\n~\n0 $~\n\n#$\n");
+			WriteFile("areas.lst", "late.are\nhelp.are\n$\n");
 			using (var client = Admin("Mason", "import"))
 			{
 				Assert.Contains("Import what area file?", client.Send("import", "> "));
@@ -332,10 +333,15 @@ This is the test help.
 				Assert.Contains("Bad secontion name in ROM area bad.are", client.Send("import bad.are", "> "));
 				Assert.Contains("Error in ROM area file stray.are", client.Send("import stray.are", "> "));
 				Assert.Contains("Unable to import area Late Zone", client.Send("import late.are", "> "));
-				string list = client.Send("import areas.lst", "Imported 0 area files.");
+				string list = client.Send("import areas.lst", "Imported 1 area files.");
 				Assert.Contains("Unable to load late.are", list);
 				Assert.Contains("Invalid direction on room 9", list);
+				// The help-only file brings no area, and no leftover of the failed one.
+				Assert.Contains("imported 1 helps.", list);
+				Assert.DoesNotContain("Importing", list);
 				client.ReadAll();
+				Assert.DoesNotContain("Late Zone", client.Send("areas", "> "));
+				Assert.Contains("A listed help.", client.Send("help listed", "> "));
 				Assert.Contains("Limbo", client.Send("look", "> "));
 			}
 		}

@@ -1088,9 +1088,11 @@ namespace Arthea.Commands.Admin {
 
                 player.WriteLine("Imported {0} area files.", counter);
             } else {
-                // The reader is replaced, but currentArea and the report are not. Areas imported
-                // one after another carry over state and accumulated text.
+                // Each file starts afresh, so a file with no AREADATA (helps, socials) attaches no
+                // area again and the report is this file's only.
                 reader = new RomReader(argument);
+                currentArea = null;
+                writer.Length = 0;
                 while (!reader.EndOfFile) {
                     // Every section starts with "#NAME". A stray character stops the import and
                     // does not throw.
