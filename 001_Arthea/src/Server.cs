@@ -25,6 +25,11 @@ namespace Arthea
     {
         private static readonly ServerConfig config = Persistance.LoadIfExists<ServerConfig>(Paths.ServerConfigFile);
         private static ServerState state = ServerState.Stopped;
+        /// <summary>
+        /// Sockets rebuilt after a reboot that are not links of this process; kept so that no
+        /// finalizer closes the descriptors, which belong to this process's own files and sockets.
+        /// </summary>
+        private static readonly List<Socket> lostSockets = new List<Socket>();
 
         public static string Version
         {
@@ -179,9 +184,10 @@ namespace Arthea
             Dictionary<string, SocketInformation> sockets = recovery.TransferConnections(Process.GetCurrentProcess().Id);
             foreach (KeyValuePair<string, SocketInformation> pair in sockets)
             {
+                Socket socket = null;
                 try
                 {
-                    var socket = new Socket(pair.Value);
+                    socket = new Socket(pair.Value);
                     // Mono packs only the old process's descriptor number, which here may be
                     // nothing or another socket: a player's link sits on the game port.
                     var local = socket.LocalEndPoint as IPEndPoint;
@@ -191,6 +197,8 @@ namespace Arthea
                 }
                 catch (Exception ex)
                 {
+                    if (socket != null)
+                        lostSockets.Add(socket);
                     Log.Error("Reboot: the link of {0} is lost: {1}", pair.Key, ex.Message);
                 }
             }
