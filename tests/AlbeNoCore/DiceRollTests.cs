@@ -1,3 +1,4 @@
+using System.Linq;
 using AlbeNo.Core.MUD.Math;
 using Xunit;
 
@@ -18,6 +19,14 @@ namespace Tests.AlbeNoCore
 			}
 			roll.FromString("3d6");
 			Assert.Equal(new[] { 0, 3, 6 }, new[] { roll.RollPlus, roll.NumRolls, roll.SizeDie });
+		}
+
+		[Fact]
+		public void RollsReachEveryValueFromMinValToMaxVal()
+		{
+			var roll = new Randomization.cDiceRoll(3, 2, 6);
+			var values = Enumerable.Range(0, 3000).Select(i => roll.GenerateValue()).Distinct().OrderBy(v => v);
+			Assert.Equal(Enumerable.Range(roll.MinVal, roll.MaxVal - roll.MinVal + 1), values);
 		}
 	}
 }

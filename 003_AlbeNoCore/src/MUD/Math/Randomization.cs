@@ -91,15 +91,15 @@ namespace AlbeNo.Core.MUD.Math
 	    public int RollPlus;
 
 	    /// <summary>
-	    /// Each die is a float in [1, SizeDie), and the total is truncated once at the end. For 2d6
-	    /// the sum is below 12, so the result never reaches MaxVal.
+	    /// Each die is a whole number from 1 to SizeDie, so the result runs from MinVal to MaxVal.
 	    /// </summary>
 	    public int GenerateValue() 
 	    {
 		int ctr=0;
 		float res=0;
+		CheckRandNumGen();
 		for(ctr=0;ctr<NumRolls;ctr++)
-		    res = res + (RandFloat()*(SizeDie-1) + 1);
+		    res = res + (int)(RandNumGen.NextDouble()*SizeDie) + 1;
 		return(int)(res + RollPlus);
 	    }
 
