@@ -40,13 +40,12 @@ namespace AlbeNo.Core.MUD.Math
 	public static byte RandByte() 
 	{
 	    CheckRandNumGen();
-	    // Scaling by 255 and truncating means 255 is never returned; the result runs from 0 to
-	    // 254.
-	    return (byte)(RandNumGen.NextDouble() * 0xff + 0);
+	    // Scaling by 256 and truncating gives each value from 0 to 255 alike.
+	    return (byte)(RandNumGen.NextDouble() * 0x100 + 0);
 	}
 
 	/// <summary>
-	/// The result runs from 0 to 254 * 256 + 254 = 65278, so it never goes beyond 16 bits.
+	/// The result runs from 0 to 255 * 256 + 255 = 65535, so it never goes beyond 16 bits.
 	/// </summary>
 	public static uint RandUInt() 
 	{
