@@ -30,6 +30,17 @@ namespace Tests.AlbeNoCore
 		}
 
 		[Fact]
+		public void ScriptWithOnlyWarningsIsBuiltOnceAsASuccess()
+		{
+			cScript vScript = new cScript(eScriptingLanguages.CSharp, "public class Warned { void F() { int x; } }");
+			int vBuilds = 0;
+			vScript.EAfterBuildSuccess += (s, a) => vBuilds++;
+			Assert.Contains(vScript.CompileResults.Errors.Cast<CompilerError>(), e => e.IsWarning);
+			Assert.Same(vScript.CompileResults, vScript.CompileResults);
+			Assert.Equal(1, vBuilds);
+		}
+
+		[Fact]
 		public void VBScriptFileGivesAnInstance()
 		{
 			string vFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".vb");

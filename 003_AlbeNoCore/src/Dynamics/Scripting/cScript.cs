@@ -158,9 +158,8 @@ namespace AlbeNo.Core.Dynamics.Scripting
 
 					// Perform the compilation, saving the program in memory
 					thisResults = CompileScript(pvScriptContent, pvReferencedAssemblies, thisProvider);
-					// Warnings also count in Errors, so a build with only warnings is treated as a
-					// failure and is not cached.
-					if (thisResults.Errors.Count == 0)
+					// Warnings also count in Errors, so success is a build without errors.
+					if (!thisResults.Errors.HasErrors)
 					{
 						// On success, note build status
 						pvIsDirty = false;
