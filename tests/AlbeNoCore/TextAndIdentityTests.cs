@@ -16,6 +16,14 @@ namespace Tests.AlbeNoCore
 		}
 
 		[Fact]
+		public void MultiFormatTextStoresMxp()
+		{
+			cMultiFmtTxtBldr vText = new cMultiFmtTxtBldr();
+			vText.SetInFormat(TextFormatType.MXP, "<b>bold</b>");
+			Assert.Equal("<b>bold</b>", vText.GetInFormat(TextFormatType.MXP));
+		}
+
+		[Fact]
 		public void EvidenceIsEqualOnlyWithSameNameGuidAndPassword()
 		{
 			Guid vGuid = Guid.NewGuid();

@@ -40,9 +40,8 @@ namespace AlbeNo.Core.MUD.Text
 	public cMultiFmtTxtBldr()
 	{
 	    int ctr=0;
-	    // There are five slots, indices 0 to 4, so SetInFormat with MXP (5) goes past the end and
-	    // throws IndexOutOfRangeException.
-	    pTextItems    = new string[(int)TextFormatType.UniqueFormatTypeCount];
+	    // One slot for each format up to MXP (5), so there are six.
+	    pTextItems    = new string[(int)TextFormatType.MXP + 1];
 	    // The native format starts as MultiFormat, so NativeText returns null until
 	    // SetNativeFormat picks a real format.
 	    pNativeFormat = TextFormatType.MultiFormat;
