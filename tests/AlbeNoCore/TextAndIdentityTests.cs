@@ -10,9 +10,16 @@ namespace Tests.AlbeNoCore
 		[Fact]
 		public void TextGridWrapsOnlyTextWiderThanItsWidth()
 		{
-			Assert.Equal("abc\r\ndef\r\ngh", new TextGrid("abcdefgh", "\r\n", 4).WrappedText);
+			Assert.Equal("abcd\r\nefgh", new TextGrid("abcdefgh", "\r\n", 4).WrappedText);
 			Assert.Equal("ab", new TextGrid("ab", "\r\n", 4).WrappedText);
 			Assert.Equal(new[] { "abc", "def", "gh" }, TextGrid.TextLines("abc\r\ndef\r\ngh", "\r\n"));
+		}
+
+		[Fact]
+		public void TextGridKeepsALineOfItsWidthAndACrLf()
+		{
+			Assert.Equal("abcd\r\nefgh\r\nij", new TextGrid("abcd\r\nefghij", "\r\n", 4).WrappedText);
+			Assert.Equal("abcdefghij", new TextGrid("abcdefghij", "\r\n", 10).WrappedText);
 		}
 
 		[Fact]

@@ -30,13 +30,13 @@ namespace AlbeNo.Core.MUD.Text
 	
 	/// <summary>
 	/// GetTextWidth and GetTextHeight each keep counters named for the other measure: this one
-	/// returns the longest line plus one, as counted per line. For "ab" it gives 3.
+	/// returns the length of the longest line, as counted per line. For "ab" it gives 2.
 	/// </summary>
 	public static int GetTextWidth( string Text, string LineSeperator )
 	{
 	    int ctr = 0;
 	    int CurWidth = 1;
-	    int CurHeight = 1;
+	    int CurHeight = 0;
 	    int Width = 0;
 	    int Height = 0;
 	    
@@ -45,16 +45,14 @@ namespace AlbeNo.Core.MUD.Text
 	    
 	    for (ctr=0;ctr<Text.Length;ctr++) 
 	    {
-		// The strict < means a separator at the very end of the text is not recognised here,
-		// unlike in the other scanners.
-		if (ctr+LineSeperator.Length < Text.Length)
+		if (ctr+LineSeperator.Length <= Text.Length)
 		if (Text.Substring(ctr, LineSeperator.Length) == LineSeperator) 
 		{
 		    // The skip of one extra char assumes a two-char separator; a longer separator leaves
 		    // its tail counted as text.
 		    ctr++;
 		    CurWidth++;
-		    CurHeight = 1;
+		    CurHeight = 0;
 		    continue;
 		}
 		
@@ -153,8 +151,8 @@ namespace AlbeNo.Core.MUD.Text
 	
 	
 	/// <summary>
-	/// A break is put in after every MaxLineLength - 1 chars, counted from each separator; a
-	/// MaxLineLength of 1 inserts one after every char.
+	/// A break is put in before a char that would make a line longer than MaxLineLength, counted
+	/// from each separator; separators in the text are kept whole.
 	/// </summary>
 	public static string WrapText( string Text, int MaxLineLength, string LineSeperator )
 	{
@@ -171,28 +169,25 @@ namespace AlbeNo.Core.MUD.Text
 	    
 	    for (ctr=0;ctr<Text.Length;ctr++) 
 	    {
-		// The char is appended before the separator check, and the skip moves past the separator's
-		// second char without appending it, so a two-char separator in the input comes out as its
-		// first char only.
-		res += Text[ctr];
-		
 		// Scan for newlines.
 		if ((ctr + LineSeperator.Length <= Text.Length) && (Text.Substring(ctr, LineSeperator.Length) == LineSeperator)) 
 		{
-		    ctr++;
+		    res += LineSeperator;
+		    ctr += LineSeperator.Length - 1;
 		    CurWidth++;
 		    CurHeight = 1;
-		} else {
-		    CurHeight++;
+		    continue;
 		}
 		
 		// Process wrapping.
-		if (CurHeight >= MaxLineLength) 
+		if (CurHeight > MaxLineLength) 
 		{
 		    res += LineSeperator;
 		    CurWidth++;
 		    CurHeight = 1;
 		}
+		res += Text[ctr];
+		CurHeight++;
 	    }
 	    
 	    return res;
@@ -301,8 +296,6 @@ namespace AlbeNo.Core.MUD.Text
 	
 	protected void pmUpdateWrappedText()
 	{
-	    // Here GetTextWidth gives the longest line plus one, so text whose longest line exactly
-	    // equals the width still gets wrapped.
 	    if ((pvWrappingWidth <= 0) || 
 		(GetTextWidth( pvActualText, LF ) <= pvWrappingWidth)) 
 	    {
