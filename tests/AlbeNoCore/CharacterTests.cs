@@ -48,6 +48,18 @@ namespace Tests.AlbeNoCore
 		}
 
 		[Fact]
+		public void RenamedPlayerIsFoundInItsListUnderTheNewName()
+		{
+			cPlayerCharacter vChar = new cPlayerCharacter();
+			vChar.SetName("Grishnak");
+			cPlayerCharacterList vPlayers = new cPlayerCharacterList();
+			vPlayers.Add(vChar.CreateReference());
+			vChar.SetName("Ugluk");
+			Assert.Equal(0, vPlayers.IndexOf(new cPlayerCharacterRef("ugluk")));
+			Assert.False(vPlayers.Contains(new cPlayerCharacterRef("Grishnak")));
+		}
+
+		[Fact]
 		public void CharacterWrittenToAFileReadsBackEqual()
 		{
 			cPlayerCharacter vChar = Rolled(14);

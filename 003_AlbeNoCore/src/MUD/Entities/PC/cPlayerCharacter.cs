@@ -35,12 +35,13 @@ namespace AlbeNo.Core.MUD.Entities.PC
 		private cPlayerCharacterRef pvMyRef = null;
 
         /// <summary>
-        /// Writes pName directly. Nothing here raises OnNameChange, so existing references keep
-        /// their stored name.
+        /// Writes pName, then raises OnNameChange, so existing references take the new name.
         /// </summary>
         public void SetName(string vName)
         {
             this.pName = vName;
+            if (OnNameChangeEvent != null)
+                OnNameChangeEvent(this);
         }
 
 	    /// <summary>
