@@ -48,6 +48,16 @@ namespace Tests.AlbeNoCore
 		}
 
 		[Fact]
+		public void InterfaceGivesTheAppliedRaceAndTheClass()
+		{
+			cPlayerCharacter vChar = Rolled(14);
+			DefaultRaces.Elf.ApplyToChar(vChar);
+			vChar.Class = new cClass();
+			Assert.Same(DefaultRaces.Elf, ((ICharacter)vChar).Race);
+			Assert.Same(vChar.Class, ((ICharacter)vChar).Class);
+		}
+
+		[Fact]
 		public void RenamedPlayerIsFoundInItsListUnderTheNewName()
 		{
 			cPlayerCharacter vChar = new cPlayerCharacter();

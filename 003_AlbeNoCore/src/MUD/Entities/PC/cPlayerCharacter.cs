@@ -163,8 +163,8 @@ namespace AlbeNo.Core.MUD.Entities.PC
 		int ICharacter.modMaxAge { get { return GetModAttr(AlbeNo.Core.MUD.Interaction.Affects.Types.Character.eAffectableAttributes.MaxAge); } }
 		int ICharacter.modHeight { get { return GetModAttr(AlbeNo.Core.MUD.Interaction.Affects.Types.Character.eAffectableAttributes.Height); } }
 		int ICharacter.modWeight { get { return GetModAttr(AlbeNo.Core.MUD.Interaction.Affects.Types.Character.eAffectableAttributes.Weight); } }
-		ICharacterClass ICharacter.Class { get { return null; } }						// The class that this character is currently
-		ICharacterRace ICharacter.Race { get { return null; } }							// The race that this character is
+		ICharacterClass ICharacter.Class { get { return pClass; } }						// The class that this character is currently
+		ICharacterRace ICharacter.Race { get { return pRace; } }							// The race that this character is
 		/// <summary>
 		/// Writes the name, password, race and class by name, the dice of the base rolls and the
 		/// base and modified value of every attribute as XML.
