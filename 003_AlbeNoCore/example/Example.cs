@@ -43,7 +43,8 @@ namespace AlbeNo.Core.Example
 	}
 
 	/// <summary>
-	/// Runs each job of AlbeNoCore once and prints what it gave; "browser" shows the plugin browser.
+	/// Runs each job of AlbeNoCore once and prints what it gave; "browser" shows the plugin browser
+	/// and prints the choice made with OK.
 	/// </summary>
 	public static class Program
 	{
@@ -57,7 +58,9 @@ namespace AlbeNo.Core.Example
 		{
 			if (args.Length > 0 && args[0] == "browser")
 			{
-				new frmPluginBrowser().ShowDialog();
+				frmPluginBrowser vBrowser = new frmPluginBrowser();
+				if (vBrowser.ShowDialog() == DialogResult.OK)
+					Console.WriteLine("chosen: " + vBrowser.PluginSourceFormat + ", " + vBrowser.PluginSourceLocationType + ", file " + vBrowser.SourceFileLocation);
 				return;
 			}
 			string vDir = Path.Combine(Path.GetTempPath(), "albeno-example");

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Windows.Forms;
+using AlbeNo.Core.Dynamics.Plugging;
 using AlbeNo.Core.GUI;
 using Xunit;
 
@@ -25,6 +27,27 @@ namespace Tests.AlbeNoCore
 				((RadioButton)Find("optLocType_Inline")).Checked = true;
 				Assert.False(Find("pnlLocFile").Enabled);
 			}
+		}
+
+		[Fact]
+		public void OkHandsOnTheChosenFile()
+		{
+			string vFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".cs");
+			File.WriteAllText(vFile, "");
+			using (frmPluginBrowser vForm = new frmPluginBrowser())
+			{
+				Control Find(string vName) => vForm.Controls.Find(vName, true)[0];
+				vForm.Shown += (s, a) =>
+				{
+					((RadioButton)Find("optSourceFormat_Script")).Checked = true;
+					((RadioButton)Find("optLocType_File")).Checked = true;
+					Find("txtLocFile").Text = vFile;
+					((Button)Find("btnOK")).PerformClick();
+				};
+				Assert.Equal(DialogResult.OK, vForm.ShowDialog());
+				Assert.Equal(new object[] { PluginSourceFormat.Script, PluginSourceLocationType.File, vFile }, new object[] { vForm.PluginSourceFormat, vForm.PluginSourceLocationType, vForm.SourceFileLocation });
+			}
+			File.Delete(vFile);
 		}
 	}
 }

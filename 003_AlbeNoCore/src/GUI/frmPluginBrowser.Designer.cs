@@ -32,6 +32,7 @@ namespace AlbeNo.Core.GUI
     private System.Windows.Forms.Panel pnlLocFile;
     private System.Windows.Forms.Label lblLocFile_Pnl_Title;
     private System.Windows.Forms.OpenFileDialog openFileDialog;
+    private System.Windows.Forms.Button btnOK;
 
     /// <summary> 
     /// Required designer variable.
@@ -81,6 +82,7 @@ namespace AlbeNo.Core.GUI
             this.txtLocFile = new System.Windows.Forms.TextBox();
             this.btnLocFile_Browse = new System.Windows.Forms.Button();
             this.openFileDialog = new System.Windows.Forms.OpenFileDialog();
+            this.btnOK = new System.Windows.Forms.Button();
             this.pnlSourceFormat.SuspendLayout();
             this.pnlLocType.SuspendLayout();
             this.pnlLocFile.SuspendLayout();
@@ -214,10 +216,20 @@ namespace AlbeNo.Core.GUI
             this.openFileDialog.AddExtension = false;
             this.openFileDialog.RestoreDirectory = true;
             // 
+            // btnOK
+            // 
+            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOK.Location = new System.Drawing.Point(440, 204);
+            this.btnOK.Name = "btnOK";
+            this.btnOK.Size = new System.Drawing.Size(88, 24);
+            this.btnOK.TabIndex = 3;
+            this.btnOK.Text = "OK";
+            // 
             // frmPluginBrowser
             // 
             this.AutoScaleBaseSize = new System.Drawing.Size(5, 13);
             this.ClientSize = new System.Drawing.Size(608, 374);
+            this.Controls.Add(this.btnOK);
             this.Controls.Add(this.pnlLocFile);
             this.Controls.Add(this.pnlLocType);
             this.Controls.Add(this.pnlSourceFormat);
@@ -349,6 +361,21 @@ namespace AlbeNo.Core.GUI
       vSourceFilePath = openFileDialog.FileName;
 
       if (vSourceFilePath != "") txtLocFile.Text = vSourceFilePath;
+    }
+
+    public PluginSourceFormat PluginSourceFormat
+    {
+      get { return pvPluginSourceFormat; }
+    }
+
+    public PluginSourceLocationType PluginSourceLocationType
+    {
+      get { return pvPluginSourceLocationType; }
+    }
+
+    public String SourceFileLocation
+    {
+      get { return pvSourceFileLocation; }
     }
 
     public new System.Windows.Forms.DialogResult ShowDialog(System.Windows.Forms.IWin32Window Owner)
