@@ -12,14 +12,14 @@ namespace ArtheaConsole
          Arthea.Arguments arg = new Arguments( args );
 
          #region Arguments
-         // Help output does not return, so the server still starts after the option list is
-         // printed.
+         // Help prints the option list and exits without starting the server.
          if ( arg[ "help" ] != null || arg[ "h" ] != null )
          {
             Console.WriteLine( "--help, -h     : this help" );
             Console.WriteLine( "--version, -v  : show version information" );
             Console.WriteLine( "--port <port>  : set incomming port number" );
             Console.WriteLine( "--rport <port> : set reboot recovery port" );
+            return;
          }
 
          if ( arg[ "version" ] != null || arg[ "v" ] != null )

@@ -55,19 +55,11 @@ namespace Tests.Arthea
 		}
 
 		[Fact]
-		public void HelpListsTheOptionsAndTheServerStillStarts()
+		public void HelpListsTheOptionsAndExits()
 		{
-			using (var server = new HelpServer())
-			{
-				Assert.Contains("--rport <port> : set reboot recovery port", server.Output);
-				using (var client = server.Connect())
-					client.ReadUntil("name");
-			}
-		}
-
-		sealed class HelpServer : ArtheaServer
-		{
-			public HelpServer() : base(4140, "--help") { }
+			string output = Run("--help", "");
+			Assert.Contains("--rport <port> : set reboot recovery port", output);
+			Assert.DoesNotContain("booting", output);
 		}
 	}
 }
