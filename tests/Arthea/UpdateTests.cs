@@ -204,7 +204,7 @@ namespace Tests.Arthea
 		}
 
 		[Fact]
-		public void AreaUpdateResetsAnAreaWithPlayersOnItsOwn()
+		public void AreaUpdateResetsAnAreaWithPlayersAtHalfItsResetTimeAndAnEmptyOneAtItsWhole()
 		{
 			lock (world)
 			{
@@ -216,6 +216,14 @@ namespace Tests.Arthea
 					Pulse(new AreaUpdate());
 				Assert.Contains(limbo.Characters, ch => ch is NonPlayer);
 				link.Player.Release();
+				// Empty now, the area resets at its whole reset time.
+				foreach (Character ch in limbo.Characters.FindAll(ch => ch is NonPlayer))
+					ch.Release();
+				for (int i = 0; i < 29; i++)
+					Pulse(new AreaUpdate());
+				Assert.DoesNotContain(limbo.Characters, ch => ch is NonPlayer);
+				Pulse(new AreaUpdate());
+				Assert.Contains(limbo.Characters, ch => ch is NonPlayer);
 			}
 		}
 	}

@@ -391,9 +391,9 @@ namespace Arthea.Continents.Areas
         /// </summary>
         public UInt32 GetNextCharId()
         {
-            // Compares the count against MaxId itself rather than the size of the range; with
-            // BaseId 100 and five creatures the next id is 105.
-            if (characters.Count == maxId)
+            // Full once the count fills the range BaseId to MaxId; with BaseId 100 and five
+            // creatures the next id is 105.
+            if (characters.Count == maxId - baseId + 1)
             {
                 return 0;
             }
@@ -402,7 +402,7 @@ namespace Arthea.Continents.Areas
 
         public UInt32 GetNextItemId()
         {
-            if (items.Count == maxId)
+            if (items.Count == maxId - baseId + 1)
             {
                 return 0;
             }
@@ -411,7 +411,7 @@ namespace Arthea.Continents.Areas
 
         public UInt32 GetNextRoomId()
         {
-            if (rooms.Count == maxId)
+            if (rooms.Count == maxId - baseId + 1)
             {
                 return 0;
             }
@@ -445,12 +445,12 @@ namespace Arthea.Continents.Areas
         /// </summary>
         public void Update(bool force)
         {
-            // Resets always run during boot or when forced; otherwise Age only advances while
-            // players are present.
+            // Resets always run during boot or when forced; otherwise Age advances on every
+            // update, and an area with players resets at half its reset time.
             if ((Server.State == ServerState.Booting)
                 || force
-                || ((players > 0)
-                && ((++age >= resetTime/2))
+                || (((++age >= resetTime/2)
+                && (players > 0))
                 || (age >= resetTime)))
             {
                 resets.Update();

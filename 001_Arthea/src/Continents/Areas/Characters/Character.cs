@@ -129,7 +129,6 @@ namespace Arthea.Continents.Areas.Characters {
 			// The room is cleared through the property so the area player count is also
 			// decremented.
 			if (Room != null) {
-				Room.Characters.Remove(this);
 				Room = null;
 			}
 
