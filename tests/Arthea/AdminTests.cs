@@ -49,6 +49,12 @@ namespace Tests.Arthea
 					client.Send(ArtheaServer.Password, "The game is locked to administrators.");
 					Assert.True(client.WaitForClose());
 				}
+				using (var client = server.Connect())
+				{
+					client.ReadUntil("name");
+					client.Send("Newcomer", "The game is locked to administrators.");
+					Assert.True(client.WaitForClose());
+				}
 				admin.Send("quit", "Good-bye!");
 			}
 			using (var admin = server.Login("Locker"))

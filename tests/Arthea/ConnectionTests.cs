@@ -167,7 +167,8 @@ namespace Tests.Arthea
 				doc.Root.Element("Carrying").Add(new XElement("Item",
 					new XElement("Name", name), new XElement("ShortDescr", "a " + name),
 					new XElement("RoomDescr", "A " + name + " lies here."),
-					new XElement("DefaultWearLocation", "Hold"), new XElement("Index", 1)));
+					new XElement("DefaultWearLocation", "Hold"), new XElement("Index", 1), new XElement("Affects",
+					new XElement("Affect", new XElement("Duration", -1), new XElement("Modifier", name.Length), new XElement("What", "AC")))));
 			doc.Save(server.PlayerFile("Dresser"));
 			using (var client = server.Login("Dresser"))
 			{
@@ -180,8 +181,16 @@ namespace Tests.Arthea
 				Assert.Contains("You hold a lantern.", swap);
 				client.Send("equipment", "<Hold        > a lantern");
 				client.ReadAll();
+				Assert.DoesNotContain("by 5", client.Send("affects", "> "));
 				Assert.Contains("You remove a lantern.", client.Send("remove lantern", "> "));
 				Assert.Contains("You are not wearing a lantern.", client.Send("remove lantern", "> "));
+				client.Send("wear torch", "> ");
+				client.Send("quit", "Good-bye!");
+			}
+			using (var client = server.Login("Dresser"))
+			{
+				client.Send("remove torch", "> ");
+				Assert.Contains("You are not affected by anything.", client.Send("affects", "> "));
 			}
 		}
 
@@ -241,6 +250,22 @@ namespace Tests.Arthea
 				Assert.Contains("This link has been taken over.", first.ReadAll());
 				Assert.True(first.WaitForClose());
 				Assert.Contains("You say 'still here'", second.Send("say still here", "> "));
+			}
+		}
+
+		[Fact]
+		public void AReconnectToAPlayerWhoQuitMeanwhileLogsTheSavedPlayerIn()
+		{
+			using (var first = server.NewCharacter("Leaver"))
+			using (var second = server.Connect())
+			{
+				second.ReadUntil("name");
+				second.SendLine("leaver");
+				second.Send(ArtheaServer.Password, "Reconnect? (Y/N)");
+				first.Send("quit", "Good-bye!");
+				Assert.True(first.WaitForClose());
+				second.Send("y", "[Hit enter to continue]");
+				Assert.Contains("Limbo", second.Send("", "> "));
 			}
 		}
 

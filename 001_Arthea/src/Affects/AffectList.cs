@@ -12,12 +12,13 @@ namespace Arthea.Affects
     public class AffectList : List<Affect>
     {
         /// <summary>
-        /// Takes off every affect of another list, as when an item is removed.
+        /// Takes off every affect of another list, as when an item is removed; after a reload the
+        /// character's copy is another object, so one with the same flag and modifier goes.
         /// </summary>
         public void Remove( AffectList list )
         {
             foreach (Affect af in list)
-                Remove(af);
+                Remove(Contains(af) ? af : Find(a => a.Flag == af.Flag && a.What == af.What && a.Modifier == af.Modifier));
         }
 
         /// <summary>

@@ -345,6 +345,13 @@ namespace Arthea.Connections {
 						state = ConnectionState.EnterName;
 						break;
 					}
+					// One who quit meanwhile is logged in again from the saved file.
+					if ( !Lists.Players.Contains( player ) ) {
+						player = Player.Load( name );
+						player.Connection = this;
+						motd();
+						break;
+					}
 					Connection old = player.Connection;
 					old.player = null;
 					old.WriteLine( "This link has been taken over." );
@@ -451,6 +458,10 @@ namespace Arthea.Connections {
 			name = typed;
 			state = Lists.Players.Exists( p => p.Name == name ) || Player.Exists( name )
 				? ConnectionState.EnterPassword : ConnectionState.ConfirmNewName;
+			if ( state == ConnectionState.ConfirmNewName && Server.Config.AdminLock ) {
+				WriteLine( "The game is locked to administrators. Try again later." );
+				state = ConnectionState.Disconnected;
+			}
 		}
 
 		/// <summary>

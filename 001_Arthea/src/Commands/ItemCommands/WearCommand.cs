@@ -48,7 +48,7 @@ namespace Arthea.Commands.ItemCommands
             var test = player.Carrying.FindWearLoc(item.DefaultWearLocation);
             if (test != null)
             {
-                test.WearLocation = WearLocation.None;
+                player.UnEquip(test);
                 player.WriteLine("You remove {0}.", test);
             }
 
