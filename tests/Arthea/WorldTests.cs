@@ -303,11 +303,15 @@ This is the test help.
 				"<Continent><Name>Northland</Name><DefaultAreaType>Hills</DefaultAreaType></Continent>");
 			File.WriteAllText(Path.Combine(lib, "area", "vale.xml"), "<Area><BaseId>7000</BaseId><MaxId>7099</MaxId>"
 				+ "<Name>Frost Vale</Name><Description>cold</Description><Continent>Northland</Continent></Area>");
+			File.WriteAllText(Path.Combine(lib, "continent", "southland.xml"), "<Continent><Name>Southland</Name></Continent>");
+			File.WriteAllText(Path.Combine(lib, "area", "dunes.xml"), "<Area><BaseId>7100</BaseId><MaxId>7199</MaxId>"
+				+ "<Name>Dunes</Name><Continent>Southland</Continent></Area>");
 			server.Restart();
 			using (var client = server.NewCharacter("Walker"))
 			{
 				string areas = client.Send("areas", "> ");
-				Assert.Matches("In Northland:\\s+Frost Vale: cold", areas);
+				Assert.Matches("In Northland:\\s+Frost Vale: cold\\s+(In|Other)", areas);
+				Assert.Matches("In Southland:\\s+Dunes\\s+(In|Other)", areas);
 				Assert.Matches("Other areas:\\s+The Void", areas);
 			}
 			using (var client = server.Login("Keeper"))

@@ -63,10 +63,10 @@ namespace Arthea.Commands.Information
                 }
 
                 Columns.Show(player, 3, 0, areas.ToArray());
-            }
 
-            // clean the list.
-            areas.Clear();
+                // clean the list.
+                areas.Clear();
+            }
 
             // check for areas not in continents.
             foreach (Area area in Lists.Areas)
