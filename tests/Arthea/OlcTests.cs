@@ -50,6 +50,7 @@ namespace Tests.Arthea
 				client.ReadUntil("> ");
 				Assert.EndsWith("1> ", client.Send("edit room", "> "));
 				Assert.Contains("Name set to Hall of Tests.", client.Send("name Hall of Tests", "> "));
+				Assert.Contains("You can't go in that direction.", client.Send("n", "> "));
 				Assert.Contains("No room has that id.", client.Send("exits east 99999", "> "));
 				Assert.Contains("Hall of Tests", client.Send("show", "> "));
 				Assert.Contains("Huh?", client.Send("xyzzy 5", "> "));
@@ -66,6 +67,18 @@ namespace Tests.Arthea
 				Assert.Contains("AdminPowers: Save set.", client.Send("adminpowers save", "> "));
 				Assert.Contains("Title set to the Maker.", client.Send("title the Maker", "> "));
 				Assert.DoesNotContain("Shaper", client.Send("done", "> "));
+			}
+		}
+
+		[Fact]
+		public void CreatesCreaturesUntilTheAreasIdRangeIsFull()
+		{
+			using (var client = Admin("Breeder"))
+			{
+				client.Send("edit area create Kennel", "> ");
+				for (int i = 0; i < 99; i++)
+					Assert.Contains("Character created.", client.Send("edit char create hound", "> "));
+				Assert.Contains("No more characters available in this area.", client.Send("edit char create hound", "> "));
 			}
 		}
 

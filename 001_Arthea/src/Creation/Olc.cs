@@ -47,8 +47,8 @@ namespace Arthea.Creation
         }
 
         /// <summary>
-        /// Gets the shown member named by a word: the one with that name, else the first whose
-        /// name starts with it (case ignored); null when none.
+        /// Gets the shown member named by a word (case ignored); null when none, so that other
+        /// words, such as a direction, reach the interpreter while editing.
         /// </summary>
         public static MemberInfo GetMember(Type type, string word)
         {
@@ -60,13 +60,6 @@ namespace Arthea.Creation
             foreach (MemberInfo mi in members)
             {
                 if (string.Equals(mi.Name, word, StringComparison.OrdinalIgnoreCase))
-                {
-                    return mi;
-                }
-            }
-            foreach (MemberInfo mi in members)
-            {
-                if (mi.Name.StartsWith(word, StringComparison.OrdinalIgnoreCase))
                 {
                     return mi;
                 }

@@ -137,6 +137,7 @@ namespace Arthea.Continents.Areas.Characters
                 charIndex.RoomDescr = string.Format("{0} is here.", charIndex.Name);
                 charIndex.Id = vNum;
                 charIndex.Attach();
+                player.Room.Area.Characters.Add(charIndex);
                 player.WriteLine("Character created.");
                 player.Connection.Edit(charIndex);
             }
