@@ -11,7 +11,8 @@ using System.Xml.Linq;
 namespace Tests.Arthea
 {
 	/// <summary>
-	/// Runs the built ArtheaConsole.exe under mono in a fresh temp folder (with 002_ArtheaConsole/etc)
+	/// Runs the built ArtheaConsole.exe under mono in a fresh temp folder (with 002_ArtheaConsole/etc
+	/// and lib/help.xml)
 	/// on a loopback port; Dispose stops it and deletes the folder.
 	/// </summary>
 	public class ArtheaServer : IDisposable
@@ -34,6 +35,8 @@ namespace Tests.Arthea
 			string etc = FindRepoPath("002_ArtheaConsole/etc");
 			foreach (string file in Directory.GetFiles(etc, "*.txt"))
 				File.Copy(file, Path.Combine(Folder, "etc", Path.GetFileName(file)));
+			Directory.CreateDirectory(Path.Combine(Folder, "lib"));
+			File.Copy(FindRepoPath("002_ArtheaConsole/lib/help.xml"), Path.Combine(Folder, "lib", "help.xml"));
 			Start();
 		}
 

@@ -88,6 +88,10 @@ namespace Tests.Arthea
 				Assert.Contains("first line", note);
 				Assert.Contains("You have no unread notes on the General board.", reader.Send("note read", "> "));
 				Assert.Contains("Subject: Kept", reader.Send("note read 0", "> "));
+				WriteNote(writer, "all", "Later", "y");
+				reader.Send("note read 1", "> ");
+				reader.Send("note read 0", "> ");
+				Assert.Contains("You have 0 unread notes on the General board.", reader.Send("unread", "> "));
 				Assert.Contains("No such note.", reader.Send("note read 7", "> "));
 				Assert.Contains("Invalid note number.", reader.Send("note read x", "> "));
 				Assert.Contains("Syntax: note", reader.Send("note burn", "> "));
@@ -141,7 +145,8 @@ namespace Tests.Arthea
 		{
 			using (var ann = server.Login("ann"))
 			{
-				Assert.Contains("Colour codes", ann.Send("help col", "> "));
+				Assert.Contains("Syntax: color", ann.Send("help col", "for red."));
+				ann.ReadUntil("> ");
 				Assert.Contains("No help on that word.", ann.Send("help wiz", "> "));
 				Assert.Contains("Syntax: help", ann.Send("help", "> "));
 			}
@@ -162,6 +167,7 @@ namespace Tests.Arthea
 				Assert.Contains("Survivor", ann.Send("note list", "> "));
 				Assert.Contains("You nod.", ann.Send("nod", "> "));
 				Assert.Contains("Colour codes", ann.Send("help colour", "> "));
+				Assert.Contains("Syntax: color", ann.Send("help color", "for red."));
 			}
 		}
 	}

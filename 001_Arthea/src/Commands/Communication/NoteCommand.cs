@@ -97,8 +97,8 @@ namespace Arthea.Commands.Communication
                         }
                     }
 
-                    // display note to the player and update their last note
-                    // for the board.
+                    // display note to the player and move their last note
+                    // for the board forward, never back.
                     player.WriteLine("To     : " + readNote.To);
                     player.WriteLine("From   : " + readNote.From);
                     player.WriteLine("Date   : " + readNote.When);
@@ -106,7 +106,8 @@ namespace Arthea.Commands.Communication
                     player.DrawLine();
                     player.WriteLine(readNote.Text);
 
-                    player.LastNote[player.Board] = readNote.When;
+                    if (readNote.When > player.LastNote[player.Board])
+                        player.LastNote[player.Board] = readNote.When;
 
                     break;
                 default:
