@@ -13,7 +13,7 @@ namespace Arthea.Affects
     {
         /// <summary>
         /// Takes off every affect of another list, as when an item is removed; after a reload the
-        /// character's copy is another object, so one with the same flag and modifier goes.
+        /// character's copy is another object, so one with the same flag, type and modifier goes.
         /// </summary>
         public void Remove( AffectList list )
         {
