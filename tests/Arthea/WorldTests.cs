@@ -200,7 +200,7 @@ D 0 3001 0 1
 S
 
 #SHOPS
-3000 0 0 0 0 0 120 80 6 22
+3000 0 0 0 0 0 120 80 6 22 ; the guard's shop
 0
 
 #SPECIALS
@@ -252,7 +252,7 @@ This is the test help.
 		public void ImportedAreaIsWalkedIntoSavedByWorldSaveAndLoadedAtTheNextBoot()
 		{
 			WriteFile("test.are", RomArea);
-			using (var client = Admin("Builder", "import", "edit", "save"))
+			using (var client = Admin("Builder", "import", "edit", "save", "resets"))
 			{
 				string report = client.Send("import test.are", "imported 1 helps.");
 				Assert.Contains("Importing Test Zone...", report);
@@ -271,7 +271,11 @@ This is the test help.
 				Assert.Contains("Temple Square", square);
 				Assert.Single(Regex.Matches(square, "A cityguard stands here."));
 				Assert.Contains("A bag lies here.", square);
+				Assert.Contains("a long sword - Location: Hold", client.Send("resets", "> "));
 				Assert.Contains("You can't go in that direction.", client.Send("west", "> "));
+				client.Send("edit room", "> ");
+				Assert.Contains("West - To Room [9999]", client.Send("show", "> "));
+				client.Send("done", "> ");
 				Assert.Contains("World saved.", client.Send("save world", "> "));
 			}
 			string saved = File.ReadAllText(Path.Combine(server.Folder, "lib", "area", "test.xml"));

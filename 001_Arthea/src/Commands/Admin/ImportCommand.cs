@@ -270,7 +270,8 @@ namespace Arthea.Commands.Admin {
 
         /// <summary>
         /// Shop lines begin with the keeper's vnum and end with "0". Five buy-type numbers are
-        /// skipped. A shop whose keeper is not in this area is counted but attached to nobody.
+        /// skipped, and so is the rest of each line (a comment). A shop whose keeper is not in this
+        /// area is counted but attached to nobody.
         /// </summary>
         private void LoadRomShops() {
             int counter = 0;
@@ -287,6 +288,7 @@ namespace Arthea.Commands.Admin {
                 shop.ProfitSell = (short)reader.ReadNumber();
                 shop.OpenHour = (short)reader.ReadNumber();
                 shop.CloseHour = (short)reader.ReadNumber();
+                reader.ReadLine();
                 // The keeper must be in this area, so MOBILES has to come before SHOPS.
                 if (currentArea.Characters.ContainsKey(vnum))
                     currentArea.Characters[vnum].Shop = shop;
@@ -787,6 +789,41 @@ namespace Arthea.Commands.Admin {
             }
         }
 
+        /// <summary>
+        /// ROM wear locations with no slot here (shield, about, wrists, float) give None, so the
+        /// item is only carried.
+        /// </summary>
+        private static WearLocation RomConvertWearLocation(uint location) {
+            switch (location) {
+                case 0:
+                case 16:
+                case 17:
+                    return WearLocation.Hold;
+                case 1:
+                case 2:
+                    return WearLocation.Finger;
+                case 3:
+                case 4:
+                    return WearLocation.Neck;
+                case 5:
+                    return WearLocation.Chest;
+                case 6:
+                    return WearLocation.Head;
+                case 7:
+                    return WearLocation.Legs;
+                case 8:
+                    return WearLocation.Feet;
+                case 9:
+                    return WearLocation.Hands;
+                case 10:
+                    return WearLocation.Arms;
+                case 13:
+                    return WearLocation.Waist;
+                default:
+                    return WearLocation.None;
+            }
+        }
+
         private void LoadRomMobiles() {
             if (currentArea == null)
                 throw new Exception("LoadRomMobiles: area not seen yet.");
@@ -1003,8 +1040,9 @@ namespace Arthea.Commands.Admin {
                             continue;
                         }
                         try {
-                            // The maximum field is used as the wear location. For 'G' it is 0.
-                            r = new EquipReset(lastMob, GetItemIndex(src), (WearLocation)max);
+                            // An 'E' reset's last field, read into dest, is the ROM wear location;
+                            // a 'G' item is only carried.
+                            r = new EquipReset(lastMob, GetItemIndex(src), letter == 'E' ? RomConvertWearLocation(dest) : WearLocation.None);
                         } catch (Exception e) {
                             writer.AppendLine(e.Message);
                             continue;

@@ -100,8 +100,7 @@ namespace Arthea.Continents.Areas.Rooms.Exits
 
             sb.Append( direction.ToString() );
             sb.Append( " - To Room [" );
-            // The target room is resolved here and may be null if the id is unknown.
-            sb.Append( toRoom.Value.ToString() );
+            sb.Append( toRoom.ToString() );
             sb.Append( "] Flags [" );
             sb.Append( flags.ToString() );
             sb.Append( "] Keyword: [" );
