@@ -168,6 +168,8 @@ namespace Tests.Arthea
 				CommandList.Interpret(player, "kick soul");
 				Assert.Same(soul, player.Fighting);
 				Assert.Contains("Your kick", link.Read());
+				CommandList.Interpret(player, "kick");
+				Assert.Contains("Your kick", link.Read());
 				for (int i = 0; i < 500 && soul.Room != null; i++)
 					Pulse(new CombatUpdate());
 				string seen = link.Read();
@@ -181,7 +183,7 @@ namespace Tests.Arthea
 		}
 
 		[Fact]
-		public void KickIsRefusedWithoutTheSkillOrTheClassLevel()
+		public void KickIsRefusedWithoutTheSkillTheClassLevelOrThePosition()
 		{
 			lock (world)
 			{
@@ -198,6 +200,10 @@ namespace Tests.Arthea
 				player.Class = ClassList.FindName("Magician");
 				CommandList.Interpret(player, "kick soul");
 				Assert.Contains("You don't know how to use kick.", link.Read());
+				player.Class = ClassList.FindName("Thief");
+				player.Position = Position.Resting;
+				CommandList.Interpret(player, "kick soul");
+				Assert.Contains("You can't do that while resting.", link.Read());
 				Assert.Null(player.Fighting);
 				player.Release();
 			}

@@ -7,7 +7,7 @@ namespace Arthea.Abilities.Skills
 	public class KickSkill : Skill
 	{
 		public KickSkill()
-			: base("kick", Ability.CreateLevels("Warrior", 5, "Thief", 10), Continents.Areas.Characters.Enums.Position.Standing, 3, 2, "kick", null)
+			: base("kick", Ability.CreateLevels("Warrior", 5, "Thief", 10), Continents.Areas.Characters.Enums.Position.Fighting, 3, 2, "kick", null)
 		{
 		}
 

@@ -39,8 +39,9 @@ namespace Arthea.Abilities.Skills {
 
 			Player player = ch as Player;
 
-			// Needs a learned value other than zero, and a class level between 1 and the player's
-			// level. A player with no Class set throws here.
+			// Needs a learned value other than zero, a class level between 1 and the player's
+			// level, and at least the skill's minimum position. A player with no Class set throws
+			// here.
 			if ( player.Learned[Name] == 0 ) {
 				player.WriteLine( "You don't know how to use that skill." );
 				return false;
@@ -48,6 +49,11 @@ namespace Arthea.Abilities.Skills {
 
 			if ( Level[player.Class] == 0 || Level[player.Class] > player.Level ) {
 				player.WriteLine( "You don't know how to use {0}.", Name );
+				return false;
+			}
+
+			if ( player.Position < MinimumPosition ) {
+				player.WriteLine( "You can't do that while {0}.", player.Position.ToString().ToLower() );
 				return false;
 			}
 
