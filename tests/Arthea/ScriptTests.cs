@@ -60,6 +60,14 @@ namespace Tests.Arthea
 		}
 
 		[Fact]
+		public void OrderingComparesNumbersAsNumbersAndShortLinesRun()
+		{
+			Assert.Equal(new[] { "less", "text", "random", "x" }, Run(
+				"if 9 < 10", "less", "endif", "if b >= a", "text", "endif", "if a > b", "no", "endif",
+				"if random > 0", "random", "endif", "x"));
+		}
+
+		[Fact]
 		public void BadOperatorAndEndStopTheScript()
 		{
 			Assert.Equal(new[] { "before" }, Run("before", "if a ~ b", "inside", "endif", "after"));

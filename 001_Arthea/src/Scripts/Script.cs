@@ -125,6 +125,12 @@ namespace Arthea.Scripts
             else
             {
                 ConditionKeyword keyword;
+                // A number is a literal as well; Enum.Parse would take it for a keyword's value.
+                Double number;
+                if (Double.TryParse(line, out number))
+                {
+                    return line;
+                }
                 try
                 {
                     keyword = (ConditionKeyword)Enum.Parse(typeof(ConditionKeyword), line, true);
@@ -276,18 +282,28 @@ namespace Arthea.Scripts
                 case OperatorType.NotEqualTo:
                     return (Convert.ToString(lvalue) != Convert.ToString(rvalue));
                 case OperatorType.GreaterThan:
-                    // Ordering compares text, not numbers; "9" counts as greater than "10".
-                    return (lvalue.ToString().CompareTo(rvalue) > 0);
+                    // Ordering compares numbers when both sides are numbers, else text.
+                    return (Compare(lvalue, rvalue) > 0);
                 case OperatorType.GreaterThanOrEqualTo:
-                    return (lvalue.ToString().CompareTo(rvalue) >= 0);
+                    return (Compare(lvalue, rvalue) >= 0);
                 case OperatorType.LessThan:
-                    return (lvalue.ToString().CompareTo(rvalue) < 0);
+                    return (Compare(lvalue, rvalue) < 0);
                 case OperatorType.LessThanOrEqualTo:
-                    return (lvalue.ToString().CompareTo(rvalue) <= 0);
+                    return (Compare(lvalue, rvalue) <= 0);
                 default:
                     Log.Bug("Unknown operator (script {0})", code.Id);
                     return false;
             }
+        }
+
+        private static Int32 Compare(Object lvalue, Object rvalue)
+        {
+            Double left, right;
+            if (Double.TryParse(Convert.ToString(lvalue), out left) && Double.TryParse(Convert.ToString(rvalue), out right))
+            {
+                return left.CompareTo(right);
+            }
+            return string.Compare(Convert.ToString(lvalue), Convert.ToString(rvalue));
         }
 
         protected abstract Boolean InterpretCommand(IScriptable from, String cmd, String argument);
@@ -323,8 +339,7 @@ namespace Arthea.Scripts
             foreach (String rawLine in lines)
             {
                 String line = rawLine;
-                // Substring(0, 2) throws on a one-character line.
-                if (line.Substring(0, 2) == "//")
+                if (line.Length > 1 && line.Substring(0, 2) == "//")
                 {
                     continue;
                 }
