@@ -1,4 +1,8 @@
+using System.IO;
+using System.Xml.Serialization;
 using Arthea;
+using Arthea.Abilities;
+using Arthea.Classes;
 using Xunit;
 using AString = Arthea.String;
 
@@ -53,6 +57,17 @@ namespace Tests.Arthea
 			Assert.Equal(2UL, flag.Bits);
 			Assert.True(Flag.Has(global::Arthea.Boards.Enums.BoardPermissions.Admin | global::Arthea.Boards.Enums.BoardPermissions.Personal,
 			                     global::Arthea.Boards.Enums.BoardPermissions.Admin));
+		}
+
+		[Fact]
+		public void ClassValuesComeBackFromXml()
+		{
+			var serializer = new XmlSerializer(typeof(ClassValues));
+			var text = new StringWriter();
+			serializer.Serialize(text, Ability.CreateLevels("Warrior", 5, "Thief", 10));
+			var read = (ClassValues)serializer.Deserialize(new StringReader(text.ToString()));
+			Assert.Equal(5, read["Warrior"]);
+			Assert.Equal(10, read["Thief"]);
 		}
 
 		[Fact]

@@ -42,7 +42,10 @@ namespace Arthea.Boards
         public void ReadXml( XmlReader reader )
         {
             if (reader.IsEmptyElement)
+            {
+                reader.Read();
                 return;
+            }
 
             reader.ReadStartElement();
             // Entries for boards that no longer exist are logged and their content is read past so

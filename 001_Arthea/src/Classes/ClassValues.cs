@@ -62,9 +62,13 @@ namespace Arthea.Classes
         public void CustomEdit( Player player, OlcField editer, String argument )
         {
             var arg = argument.FirstArg();
-            // ClassList.FindName may return null for an unknown name; the value is parsed from the
-            // rest of the argument.
+            // An unknown class name is refused; the value is parsed from the rest of the argument.
             var @class = ClassList.FindName(arg);
+            if (@class == null)
+            {
+                player.WriteLine("No such class.");
+                return;
+            }
 
             byte val;
             if (!byte.TryParse(argument, out val))
@@ -93,14 +97,16 @@ namespace Arthea.Classes
         public void ReadXml( XmlReader reader )
         {
             if (reader.IsEmptyElement)
+            {
+                reader.Read();
                 return;
+            }
 
             reader.ReadStartElement();
             while (reader.IsStartElement())
             {
-                reader.ReadStartElement();
                 Add(reader.GetAttribute("name"), byte.Parse(reader.GetAttribute("value")));
-                reader.ReadEndElement();
+                reader.Skip();
             }
             reader.ReadEndElement();
         }

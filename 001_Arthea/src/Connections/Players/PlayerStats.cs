@@ -116,7 +116,10 @@ namespace Arthea.Connections.Players
         public void ReadXml( XmlReader reader )
         {
             if (reader.IsEmptyElement)
+            {
+                reader.Read();
                 return;
+            }
 
             string version = reader.GetAttribute( "version" );
             reader.ReadStartElement();

@@ -56,7 +56,10 @@ namespace Arthea.Continents.Areas.Rooms
         public void ReadXml( XmlReader reader )
         {
             if (reader.IsEmptyElement)
+            {
+                reader.Read();
                 return;
+            }
 
             reader.ReadStartElement();
             while (reader.IsStartElement())
