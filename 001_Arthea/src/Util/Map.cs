@@ -93,14 +93,18 @@ namespace Arthea.Util {
 			}
 			string result;
 			int length = 0;
+			// How many characters of text the visible ones take, colour codes included.
+			int index = 0;
 			System.CharEnumerator chars = text.GetEnumerator();
 			while (chars.MoveNext()) {
+				index++;
 				// "~~" counts as one visible character, any other "~x" pair is a colour code of
 				// zero width.
 				if (chars.Current == '~') {
 					if (!chars.MoveNext()) {
 						break;
 					}
+					index++;
 					if (chars.Current == '~') {
 						if (++length >= maxLength) {
 							break;
@@ -109,6 +113,7 @@ namespace Arthea.Util {
 				}
 				else if (chars.Current == '\u0096') {
 					while (chars.MoveNext()) {
+						index++;
 						if (chars.Current == '\u0097') {
 							break;
 						}
@@ -126,12 +131,12 @@ namespace Arthea.Util {
 				return result;
 			}
 			// Cut off the string at the last space.
-			int spaceIndex = text.LastIndexOf(' ', System.Math.Min(length, text.Length - 1));
+			int spaceIndex = text.LastIndexOf(' ', System.Math.Min(index, text.Length - 1));
 			if (spaceIndex != -1) {
-				length = spaceIndex;
+				index = spaceIndex;
 			}
-			result = text.Substring(0, length).Trim();
-			text = text.Substring(length).Trim();
+			result = text.Substring(0, index).Trim();
+			text = text.Substring(index).Trim();
 			return result;
 		}
 

@@ -49,10 +49,15 @@ namespace Arthea.Util
         {
             var serializer = new XmlSerializer( typeof( T ) );
             TextReader reader = new StreamReader( XmlFileName( filename ) );
-            T tmp = (T) serializer.Deserialize( reader );
-            reader.Close( );
-
-            return tmp;
+            try
+            {
+                T tmp = (T) serializer.Deserialize( reader );
+                return tmp;
+            }
+            finally
+            {
+                reader.Close( );
+            }
         }
         
         /// <summary>
@@ -92,7 +97,16 @@ namespace Arthea.Util
             filename = XmlFileName( filename );
             string tmp = Path.GetTempFileName( );
             var sw = new StreamWriter( tmp );
-            serializer.Serialize( sw, obj );
+            try
+            {
+                serializer.Serialize( sw, obj );
+            }
+            catch
+            {
+                sw.Close( );
+                File.Delete( tmp );
+                throw;
+            }
             sw.Close( );
             if (File.Exists( filename ))
                 File.Delete( filename );

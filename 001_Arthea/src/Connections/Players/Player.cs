@@ -82,10 +82,9 @@ namespace Arthea.Connections.Players {
 		[XmlIgnore]
 		public Clan Clan {
 			get { return clan; }
-			// Setting null drops the player from the old clan's Members. Setting a new clan adds
-			// it to the new clan without removing it from an old one.
+			// The player leaves the old clan's Members and joins the new clan's.
 			set {
-				if ( value == null && clan != null ) {
+				if ( clan != null ) {
 					clan.Members.Remove( this );
 				}
 

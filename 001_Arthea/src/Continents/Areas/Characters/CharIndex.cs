@@ -31,7 +31,9 @@ namespace Arthea.Continents.Areas.Characters
 
         /// <summary>
         /// Copies every instance field of this class, private ones included, by reflection;
-        /// reference fields such as scripts and shop end up shared with the source.
+        /// reference fields such as scripts and shop end up shared with the source, while the
+        /// flags get an object of their own. The copy is not finalized, so collecting it never
+        /// touches the lists.
         /// </summary>
         public CharIndex(CharIndex from)
             : base(from)
@@ -44,6 +46,8 @@ namespace Arthea.Continents.Areas.Characters
             {
                 fi.SetValue(this, fi.GetValue(from));
             }
+            flags = new ActFlags { Bits = from.flags.Bits };
+            GC.SuppressFinalize(this);
         }
 
         public CharIndex(Byte level, string name)
