@@ -23,6 +23,14 @@ namespace Tests.AlbeNoCore
 		}
 
 		[Fact]
+		public void TextGridSplitsAtAOneCharSeparator()
+		{
+			Assert.Equal(new[] { "ab", "cde", "f" }, TextGrid.TextLines("ab\ncde\nf", "\n"));
+			Assert.Equal(3, TextGrid.GetTextHeight("ab\ncde\nf", "\n"));
+			Assert.Equal("ab\ncd\ne", new TextGrid("ab\ncde", "\n", 2).WrappedText);
+		}
+
+		[Fact]
 		public void MultiFormatTextStoresMxp()
 		{
 			cMultiFmtTxtBldr vText = new cMultiFmtTxtBldr();

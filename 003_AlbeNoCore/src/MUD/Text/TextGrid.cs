@@ -48,9 +48,7 @@ namespace AlbeNo.Core.MUD.Text
 		if (ctr+LineSeperator.Length <= Text.Length)
 		if (Text.Substring(ctr, LineSeperator.Length) == LineSeperator) 
 		{
-		    // The skip of one extra char assumes a two-char separator; a longer separator leaves
-		    // its tail counted as text.
-		    ctr++;
+		    ctr += LineSeperator.Length - 1;
 		    CurWidth++;
 		    CurHeight = 0;
 		    continue;
@@ -86,7 +84,7 @@ namespace AlbeNo.Core.MUD.Text
 	    {
 		if ((ctr + LineSeperator.Length <= Text.Length) && (Text.Substring(ctr, LineSeperator.Length) == LineSeperator)) 
 		{
-		    ctr++;
+		    ctr += LineSeperator.Length - 1;
 		    CurWidth++;
 		    CurHeight = 1;
 		    continue;
@@ -124,7 +122,7 @@ namespace AlbeNo.Core.MUD.Text
 		// Scan for newlines
 		if ((CTR + LineSeperator.Length <= Text.Length) && (Text.Substring(CTR, LineSeperator.Length) == LineSeperator)) 
 		{
-		    CTR++;
+		    CTR += LineSeperator.Length - 1;
 		    CurWidth++;
 		    CurHeight = 1;
 		    
