@@ -90,5 +90,17 @@ namespace Tests.AlbeNoCore
 				if (vProp.PropertyType == typeof(int) || vProp.PropertyType == typeof(string) || vProp.PropertyType == typeof(eGender))
 					Assert.Equal(vProp.GetValue(vChar), vProp.GetValue(vRead));
 		}
+
+		[Fact]
+		public void HitRollBonusGivenByAnAffectIsWrittenToTheFile()
+		{
+			cPlayerCharacter vChar = Rolled(14);
+			cCharacterAttributeAffect.ApplyPermanentAffect(vChar, "Ring", eAffectableAttributes.HitRollPlus, 3, false);
+			string vFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml");
+			((ICharacter)vChar).WriteToFile(vFile);
+			string vXml = File.ReadAllText(vFile);
+			File.Delete(vFile);
+			Assert.Contains("<Attr Name=\"HitRollPlus\" Base=\"3\" Mod=\"3\" />", vXml);
+		}
 	}
 }

@@ -88,8 +88,7 @@ namespace AlbeNo.Core.MUD.Entities.Common
 		/// </summary>
 		protected cDiceRoll pBaseHitRoll;
 		/// <summary>
-		/// These dice objects also supply the base DamRollPlus and HitRollPlus that GetBaseAttr
-		/// returns.
+		///     Damage roll quality
 		/// </summary>
 		protected cDiceRoll pBaseDamRoll;
 
@@ -309,12 +308,9 @@ namespace AlbeNo.Core.MUD.Entities.Common
 				case eAffectableAttributes.Alignment:
 					return pBaseAlignment;
 				case eAffectableAttributes.DamRollPlus:
-					// These two read RollPlus from the dice objects rather than an int field, so
-					// pBaseDamRoll and pBaseHitRoll must be assigned first or a
-					// NullReferenceException is thrown.
-					return pBaseDamRoll.RollPlus;
+					return pBaseDamRollPlus;
 				case eAffectableAttributes.HitRollPlus:
-					return pBaseHitRoll.RollPlus;
+					return pBaseHitRollPlus;
 				case eAffectableAttributes.CurAge:
 					return pBaseCurAge;
 				case eAffectableAttributes.MaxAge:

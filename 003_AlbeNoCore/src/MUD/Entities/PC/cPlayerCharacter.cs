@@ -183,9 +183,7 @@ namespace AlbeNo.Core.MUD.Entities.PC
 			{
 				vXW.WriteStartElement("Attr");
 				vXW.WriteAttributeString("Name", vAttr.ToString());
-				// The base roll bonuses are those of the dice written above.
-				if (vAttr != eAffectableAttributes.DamRollPlus && vAttr != eAffectableAttributes.HitRollPlus)
-					vXW.WriteAttributeString("Base", GetBaseAttr(vAttr).ToString());
+				vXW.WriteAttributeString("Base", GetBaseAttr(vAttr).ToString());
 				vXW.WriteAttributeString("Mod", GetModAttr(vAttr).ToString());
 				vXW.WriteEndElement();
 			}
