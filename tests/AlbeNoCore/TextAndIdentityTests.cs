@@ -50,5 +50,13 @@ namespace Tests.AlbeNoCore
 			Assert.Equal(vId.HashedPassword, new UserIdentityEvidence("balin", Guid.NewGuid(), "mithril").HashedPassword);
 			Assert.NotEqual(vId.HashedPassword, new UserIdentityEvidence("thorin", vGuid, "gold").HashedPassword);
 		}
+
+		[Fact]
+		public void EvidenceComparedWithNullIsUnequal()
+		{
+			UserIdentityEvidence vId = new UserIdentityEvidence("thorin", Guid.NewGuid(), "mithril"), vNone = null;
+			Assert.True(vId != null && vNone == null);
+			Assert.False(vId.Equals((IUserIdentityEvidence)null));
+		}
 	}
 }

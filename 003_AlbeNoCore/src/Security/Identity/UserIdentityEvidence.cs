@@ -58,20 +58,20 @@ namespace AlbeNo.Core.Security.Identity
 
 	public bool Equals( IUserIdentityEvidence vUIE2 )
 	{
-	    // A null argument throws here at GetType, and derived or other implementations never
-	    // compare equal.
-	    if (vUIE2.GetType() == typeof(UserIdentityEvidence))
+	    // A null argument and other implementations never compare equal.
+	    if (vUIE2 is UserIdentityEvidence)
 		return this.Equals( (UserIdentityEvidence)vUIE2 );
 	    else
 		return false;
 	}
 
 	/// <summary>
-	/// Both arguments are dereferenced, so a null on either side throws NullReferenceException
-	/// rather than returning false.
+	/// A null equals only another null.
 	/// </summary>
 	public static bool Equals( UserIdentityEvidence vUIE1, UserIdentityEvidence vUIE2 )
 	{
+	    if (((object)vUIE1 == null) || ((object)vUIE2 == null))
+		return ((object)vUIE1 == (object)vUIE2);
 	    if ((vUIE1.pvUserName == vUIE2.pvUserName) &&
 		(vUIE1.pvPassword == vUIE2.pvPassword) &&
 		(vUIE1.pvUserGuid == vUIE2.pvUserGuid))
@@ -81,8 +81,8 @@ namespace AlbeNo.Core.Security.Identity
 	}
 
 	/// <summary>
-	/// The operator goes through the static Equals, so comparing with null using == throws
-	/// NullReferenceException; use a cast to object for null checks.
+	/// The operator goes through the static Equals, so comparing with null gives true only for a
+	/// null.
 	/// </summary>
 	public static bool operator ==( UserIdentityEvidence vUIE1, UserIdentityEvidence vUIE2 )
 	{
