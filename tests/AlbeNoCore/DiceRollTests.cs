@@ -28,5 +28,11 @@ namespace Tests.AlbeNoCore
 			var values = Enumerable.Range(0, 3000).Select(i => roll.GenerateValue()).Distinct().OrderBy(v => v);
 			Assert.Equal(Enumerable.Range(roll.MinVal, roll.MaxVal - roll.MinVal + 1), values);
 		}
+
+		[Fact]
+		public void RandUIntGoesBeyondSixteenBits()
+		{
+			Assert.Contains(Enumerable.Range(0, 100).Select(i => Randomization.RandUInt()), v => v > ushort.MaxValue);
+		}
 	}
 }

@@ -45,14 +45,14 @@ namespace AlbeNo.Core.MUD.Math
 	}
 
 	/// <summary>
-	/// The result runs from 0 to 255 * 256 + 255 = 65535, so it never goes beyond 16 bits.
+	/// The result runs from 0 to 65535 * 65536 + 65535 = 4294967295, the whole uint range.
 	/// </summary>
 	public static uint RandUInt() 
 	{
 	    CheckRandNumGen();
-	    uint msb = RandByte();
-	    uint lsb = RandByte();
-	    uint intr = (uint)((msb * 0x100) + lsb);
+	    uint msb = (uint)RandNumGen.Next(0x10000);
+	    uint lsb = (uint)RandNumGen.Next(0x10000);
+	    uint intr = (uint)((msb * 0x10000) + lsb);
 	    return(intr);
 	}
 
