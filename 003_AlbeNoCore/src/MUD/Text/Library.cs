@@ -108,12 +108,11 @@ namespace AlbeNo.Core.MUD.Text
         }
 
         /// <summary>
-        /// Tab, LF, VT, FF, CR (9 to 13) and space count as whitespace. The byte cast drops the
-        /// high bits, so a char such as U+0120 also counts as a space.
+        /// Tab, LF, VT, FF, CR (9 to 13) and space count as whitespace.
         /// </summary>
         public static bool isspace( char c ) 
         {
-            if ((((byte)c >= 9) && ((byte)c <= 13)) || ((byte)c == 32))
+            if (((c >= 9) && (c <= 13)) || (c == 32))
         	return true;
             else
         	return false;
