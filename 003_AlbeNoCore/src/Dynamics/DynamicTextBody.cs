@@ -54,8 +54,19 @@ namespace AlbeNo.Core.Dynamics
 			thisWorkingContext.ApplicationInstance = new System.Web.HttpApplication();
 			// The virtual path is the full path without its drive prefix ("C:" on Windows, none
 			// elsewhere).
-			thisWorkingContext.Handler = System.Web.UI.PageParser.GetCompiledPageInstance(thisWorkingAspxFile.Remove(0, System.IO.Path.GetPathRoot(thisWorkingAspxFile).Length - 1), thisWorkingAspxFile, thisWorkingContext);
-			thisWorkingContext.Handler.ProcessRequest(thisWorkingContext);
+			try
+			{
+				thisWorkingContext.Handler = System.Web.UI.PageParser.GetCompiledPageInstance(thisWorkingAspxFile.Remove(0, System.IO.Path.GetPathRoot(thisWorkingAspxFile).Length - 1), thisWorkingAspxFile, thisWorkingContext);
+				thisWorkingContext.Handler.ProcessRequest(thisWorkingContext);
+			}
+			catch
+			{
+				// A page that fails to compile or run leaves neither file behind.
+				thisWorkingTextWriter.Close();
+				System.IO.File.Delete(thisWorkingAspxFile);
+				System.IO.File.Delete(thisWorkingHtmFile);
+				throw;
+			}
 			// The writer must be closed before the file is read back, or buffered output may be
 			// missing.
 			thisWorkingTextWriter.Close();
@@ -65,8 +76,6 @@ namespace AlbeNo.Core.Dynamics
 			thisWorkingResponse = null;
 			thisWorkingContext = null;
 			
-			// The temp files are deleted only on the success path; an exception while the page
-			// runs leaves both files behind.
 			System.IO.File.Delete(thisWorkingAspxFile);
 			thisWorkingAspxFile = "";
 
