@@ -51,8 +51,7 @@ namespace Arthea.Util
             TextReader reader = new StreamReader( XmlFileName( filename ) );
             try
             {
-                T tmp = (T) serializer.Deserialize( reader );
-                return tmp;
+                return (T) serializer.Deserialize( reader );
             }
             finally
             {

@@ -1042,7 +1042,8 @@ namespace Arthea.Commands.Admin {
                         try {
                             // An 'E' reset's last field, read into dest, is the ROM wear location;
                             // a 'G' item is only carried.
-                            r = new EquipReset(lastMob, GetItemIndex(src), letter == 'E' ? RomConvertWearLocation(dest) : WearLocation.None);
+                            r = new EquipReset(lastMob, GetItemIndex(src),
+                                letter == 'E' ? RomConvertWearLocation(dest) : WearLocation.None);
                         } catch (Exception e) {
                             writer.AppendLine(e.Message);
                             continue;
