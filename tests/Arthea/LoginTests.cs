@@ -1,4 +1,6 @@
 using System;
+using System.Xml;
+using System.Xml.Linq;
 using Xunit;
 
 namespace Tests.Arthea
@@ -52,6 +54,10 @@ namespace Tests.Arthea
 				client.ReadUntil("Good-bye!");
 				Assert.True(client.WaitForClose());
 			}
+			var doc = XDocument.Load(server.PlayerFile("Keeper"));
+			Assert.True(XmlConvert.ToDouble(doc.Root.Element("Played").Value) > 0);
+			doc.Root.Element("Played").Value = "";
+			doc.Save(server.PlayerFile("Keeper"));
 			using (var client = server.Connect())
 			{
 				client.ReadUntil("name");

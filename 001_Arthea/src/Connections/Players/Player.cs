@@ -10,6 +10,7 @@ using Arthea.Globals;
 using Arthea.Util;
 using System;
 using System.Text;
+using System.Xml;
 using System.Xml.Serialization;
 using Paths = Arthea.Globals.Paths;
 using Telnet = Arthea.Connections.Telopt;
@@ -145,10 +146,21 @@ namespace Arthea.Connections.Players {
 			get { return password; }
 			set { password = value; }
 		}
+		[XmlIgnore]
 		[EditIgnore]
 		public TimeSpan Played {
 			get { return played; }
 			set { played = value; }
+		}
+		/// <summary>
+		/// XmlSerializer writes a TimeSpan as an empty element, so the played time is saved in hours;
+		/// the empty element of a file saved before reads as none.
+		/// </summary>
+		[XmlElement( "Played" )]
+		[EditIgnore]
+		public string XmlPlayed {
+			get { return XmlConvert.ToString( played.TotalHours ); }
+			set { played = value.Length == 0 ? TimeSpan.Zero : TimeSpan.FromHours( XmlConvert.ToDouble( value ) ); }
 		}
 		public string Prompt {
 			get { return prompt; }
