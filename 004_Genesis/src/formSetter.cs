@@ -62,8 +62,6 @@ namespace Genesis
             parent = p;
             rand = new Random();
             lists = new Hashtable();
-            
-            rand = new Random();
         }
 
 		/// <summary>
@@ -371,7 +369,7 @@ namespace Genesis
             ArrayList lkeys = new ArrayList();
             foreach (DictionaryEntry line in lists)
             {
-                lkeys.Add((string)line.Key);
+                lkeys.Add(line.Key);
             }
             // Keys are shown sorted, the same order in which rules are applied.
             lkeys.Sort();
@@ -458,7 +456,7 @@ namespace Genesis
             // unchanged reports it as already existing.
             if (listTexts.SelectedIndex != -1)
             {
-                aList.Remove((string)listTexts.SelectedItem);
+                aList.Remove(listTexts.SelectedItem);
             }
             aList.Add(textContents.Text);
 
@@ -670,7 +668,7 @@ namespace Genesis
             Array splititems;
             ArrayList reallists = new ArrayList();
             foreach (DictionaryEntry line in lists)
-                reallists.Add((string)line.Key);
+                reallists.Add(line.Key);
             reallists.Sort();
             // Each selected room goes through every rule in sorted key order. Each matching rule
             // contributes one randomly picked value. Later rules overwrite earlier short, template
@@ -680,9 +678,8 @@ namespace Genesis
                 s = "";
                 foreach (string line in reallists)
                 {
-                    lname = line;
-                    nlist = (ArrayList)lists[lname];
-                    if (MatchesConditions(r, lname))
+                    nlist = (ArrayList)lists[line];
+                    if (MatchesConditions(r, line))
                     {
                         splitstuff = GetRandomItem(nlist);
                         // A value starting with "null" (any case) means a matching room is left
@@ -692,7 +689,7 @@ namespace Genesis
                             // A value is "name:value" pairs joined by '|', as built by
                             // AddSetProperty. Only the first two ':' pieces are used, so text
                             // after a second ':' is dropped.
-                            conditions = ((string)splitstuff).Split('|');
+                            conditions = splitstuff.Split('|');
                             foreach (string condition in conditions)
                             {
                                 splititems = condition.Split(':');
@@ -806,7 +803,7 @@ namespace Genesis
                             // "dir" matches an exit at either end in that direction. "dir:invis"
                             // matches only if that end is flagged invisible. A second part other
                             // than "invis" never matches on the from side.
-                            splitstuff = ((string)para).Split(':');
+                            splitstuff = para.Split(':');
                             if (splitstuff.Length != 2)
                                 foreach (Exit e in parent.exits)
                                 {
@@ -852,7 +849,7 @@ namespace Genesis
 							// The parameter must be "name:value" and is compared exactly as a
 							// string against the room's custom properties. Without exactly one ':'
 							// the condition is left unmatched.
-							splitstuff = ((string)para).Split(':');
+							splitstuff = para.Split(':');
 							if (splitstuff.Length != 2)
 								break;
 							Hashtable atable = classMain.GetMultiHash(r.getProperty("custom"));
