@@ -624,13 +624,13 @@ namespace Genesis
 		private void menuConditionAny_Click(object sender, EventArgs e)
 		{
 			int i = 1;
-			bool valid = true;
-			while (valid)
+			bool taken = true;
+			while (taken)
 			{
-				valid = false;
+				taken = false;
 				if (lists.ContainsKey("any[" + i.ToString() + "]"))
-					valid = true;
-				if (valid)
+					taken = true;
+				if (taken)
 					i++;
 			}
 			AddCondition("any[" + i.ToString() + "]");
@@ -644,12 +644,12 @@ namespace Genesis
                     "Genesis", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return;
             }
-            bool wasSelectedRooms = false;
+            bool selectedAll = false;
             // With nothing selected, every room is processed, and the temporary selection is
             // cleared afterwards.
             if (parent.Selected.Count == 0)
             {
-                wasSelectedRooms = true;
+                selectedAll = true;
                 parent.SelectAll();
             }
             formProgress progress = new formProgress();
@@ -659,66 +659,66 @@ namespace Genesis
             progress.barProgress.Maximum = parent.Selected.Count;
             progress.Show();
             System.Windows.Forms.Application.DoEvents();
-            string s;
-            string lname;
-            string splitstuff;
-            Array conditions;
-            ArrayList nlist;
-            Array tlist;
-            Array splititems;
-            ArrayList reallists = new ArrayList();
+            string longText;
+            string name;
+            string value;
+            Array pairs;
+            ArrayList values;
+            Array entry;
+            Array parts;
+            ArrayList sortedKeys = new ArrayList();
             foreach (DictionaryEntry line in lists)
-                reallists.Add(line.Key);
-            reallists.Sort();
+                sortedKeys.Add(line.Key);
+            sortedKeys.Sort();
             // Each selected room goes through every rule in sorted key order. Each matching rule
             // contributes one randomly picked value. Later rules overwrite earlier short, template
             // and plain properties, while long texts are collected and joined with spaces.
             foreach (Room r in parent.Selected)
             {
-                s = "";
-                foreach (string line in reallists)
+                longText = "";
+                foreach (string line in sortedKeys)
                 {
-                    nlist = (ArrayList)lists[line];
+                    values = (ArrayList)lists[line];
                     if (MatchesConditions(r, line))
                     {
-                        splitstuff = GetRandomItem(nlist);
+                        value = GetRandomItem(values);
                         // A value starting with "null" (any case) means a matching room is left
                         // unchanged.
-                        if (!splitstuff.ToLower().StartsWith("null"))
+                        if (!value.ToLower().StartsWith("null"))
                         {
                             // A value is "name:value" pairs joined by '|', as built by
                             // AddSetProperty. Only the first two ':' pieces are used, so text
                             // after a second ':' is dropped.
-                            conditions = splitstuff.Split('|');
-                            foreach (string condition in conditions)
+                            pairs = value.Split('|');
+                            foreach (string pair in pairs)
                             {
-                                splititems = condition.Split(':');
-                                if (splititems.Length >= 2)
+                                parts = pair.Split(':');
+                                if (parts.Length >= 2)
                                 {
-                                    lname = (string)splititems.GetValue(0);
-                                    splitstuff = (string)splititems.GetValue(1);
-                                    switch (lname)
+                                    name = (string)parts.GetValue(0);
+                                    value = (string)parts.GetValue(1);
+                                    switch (name)
                                     {
                                         case "short":
-                                            r.setProperty(lname, splitstuff);
+                                            r.setProperty(name, value);
                                             break;
                                         case "template":
-                                            r.setProperty(lname, splitstuff);
+                                            r.setProperty(name, value);
                                             break;
                                         case "long":
-                                            s = AddText(s, splitstuff);
+                                            longText = AddText(longText, value);
                                             break;
                                         default:
                                             // "name:a^b" adds the entry (a, b) to the room's list
                                             // called name. Without '^' the value is set as a plain
                                             // property.
-                                            tlist = splitstuff.Split('^');
-                                            if (tlist.Length >= 2)
+                                            entry = value.Split('^');
+                                            if (entry.Length >= 2)
                                             {
-                                                r.AddItemToList(lname, (string)tlist.GetValue(0), (string)tlist.GetValue(1));
+                                                r.AddItemToList(name, (string)entry.GetValue(0), (string)entry.GetValue(1));
                                             }
                                             else
-                                                r.setProperty(lname, splitstuff);
+                                                r.setProperty(name, value);
                                             break;
                                     }
                                 }
@@ -728,16 +728,16 @@ namespace Genesis
                 }
                 // Long text is written once per room, after all rules, so texts from several rules
                 // combine instead of replacing each other.
-                if (s.Length > 0)
+                if (longText.Length > 0)
                 {
                     Console.WriteLine("Did room " + r.id.ToString());
-                    r.setProperty("long", s);
+                    r.setProperty("long", longText);
                 }
                 parent.ValidateRoom(r.id);
                 progress.barProgress.Value++;
             }
             progress.Close();
-            if (wasSelectedRooms)
+            if (selectedAll)
                 parent.ClearSelected();
             parent.Redraw(true);
             parent.Saved = false;
@@ -757,9 +757,9 @@ namespace Genesis
                 new System.Text.RegularExpressions.Regex(@"([!]*)(\w*)\[([\w:]*)\]");
             System.Text.RegularExpressions.Match regm;
             Array conditions;
-            Array splitstuff;
-            bool val = false;
-            bool setor = false;
+            Array parts;
+            bool matched = false;
+            bool negated = false;
             conditions = conditionlist.Split(';');
             foreach (string condition in conditions)
             {
@@ -776,18 +776,18 @@ namespace Genesis
                         // Only a prefix of exactly one '!' negates. "!!" is captured by the group
                         // but is not treated as negation.
                         if (regm.Groups[1].Value == "!")
-                            setor = true;
+                            negated = true;
                         else
-                            setor = false;
+                            negated = false;
                         statement = regm.Groups[2].Value;
                         para = regm.Groups[3].Value;
                     }
                     else
                         return false;
-                    // val starts false, and a condition fails when val ends equal to
-                    // setor. A plain condition must therefore set val to true, and a negated one
-                    // must leave it false.
-                    val = false;
+                    // matched starts false, and a condition fails when matched ends equal to
+                    // negated. A plain condition must therefore set matched to true, and a negated
+                    // one must leave it false.
+                    matched = false;
                     switch (statement)
                     {
                         case "random":
@@ -795,7 +795,7 @@ namespace Genesis
                             // about 25% of rooms. The parameter must parse as an integer: an empty
                             // or non-numeric one throws, and a negative one makes Next throw.
                             if (rand.Next(Convert.ToInt32(para)) == 0)
-                                val = true;
+                                matched = true;
                             else
                                 Console.WriteLine("did not match with " + r.id.ToString());
                             break;
@@ -803,45 +803,45 @@ namespace Genesis
                             // "dir" matches an exit at either end in that direction. "dir:invis"
                             // matches only if that end is flagged invisible. A second part other
                             // than "invis" never matches on the from side.
-                            splitstuff = para.Split(':');
-                            if (splitstuff.Length != 2)
+                            parts = para.Split(':');
+                            if (parts.Length != 2)
                                 foreach (Exit e in parent.exits)
                                 {
                                     if (e.idFrom == r.id && e.dirFrom == para ||
                                         e.idTo == r.id && e.dirTo == para)
                                     {
-                                        val = true;
+                                        matched = true;
                                         break;
                                     }
                                     else
-                                        val = false;
+                                        matched = false;
                                 }
                             else
                                 foreach (Exit e in parent.exits)
                                 {
-                                    if (e.idFrom == r.id && e.dirFrom == (string)splitstuff.GetValue(0))
+                                    if (e.idFrom == r.id && e.dirFrom == (string)parts.GetValue(0))
                                     {
-                                        if ((string)splitstuff.GetValue(1) == "invis")
+                                        if ((string)parts.GetValue(1) == "invis")
                                         {
                                             if (e.invFrom)
                                             {
-                                                val = true;
+                                                matched = true;
                                                 break;
                                             }
                                             else
-                                                val = false;
+                                                matched = false;
                                         }
                                     }
-                                    else if (e.idTo == r.id && e.dirTo == (string)splitstuff.GetValue(0) &&
-                                        (string)splitstuff.GetValue(1) == "invis")
+                                    else if (e.idTo == r.id && e.dirTo == (string)parts.GetValue(0) &&
+                                        (string)parts.GetValue(1) == "invis")
                                     {
                                         if (e.invTo)
                                         {
-                                            val = true;
+                                            matched = true;
                                             break;
                                         }
                                         else
-                                            val = false;
+                                            matched = false;
                                     }
                                 }
                             break;
@@ -849,24 +849,24 @@ namespace Genesis
 							// The parameter must be "name:value" and is compared exactly as a
 							// string against the room's custom properties. Without exactly one ':'
 							// the condition is left unmatched.
-							splitstuff = para.Split(':');
-							if (splitstuff.Length != 2)
+							parts = para.Split(':');
+							if (parts.Length != 2)
 								break;
-							Hashtable atable = classMain.GetMultiHash(r.getProperty("custom"));
-							if (!atable.ContainsKey(splitstuff.GetValue(0)) ||
-								((string)atable[splitstuff.GetValue(0)] != (string)splitstuff.GetValue(1)))
+							Hashtable custom = classMain.GetMultiHash(r.getProperty("custom"));
+							if (!custom.ContainsKey(parts.GetValue(0)) ||
+								((string)custom[parts.GetValue(0)] != (string)parts.GetValue(1)))
 							{
-								val = false;
+								matched = false;
 								break;
 							}
-							val = true;
+							matched = true;
 							break;
                         case "any":
-                            val = true;
+                            matched = true;
                             break;
                     }// end switch
                 }
-                if (val == setor)
+                if (matched == negated)
                     return false;
             }
             return true;
