@@ -29,16 +29,15 @@ namespace AlbeNo.Core.MUD.Text
 	
 	
 	/// <summary>
-	/// GetTextWidth and GetTextHeight each keep counters named for the other measure: this one
-	/// returns the length of the longest line, as counted per line. For "ab" it gives 2.
+	/// Returns the length of the longest line, as counted per line. For "ab" it gives 2.
 	/// </summary>
 	public static int GetTextWidth( string Text, string LineSeperator )
 	{
 	    int ctr = 0;
-	    int CurWidth = 1;
-	    int CurHeight = 0;
-	    int Width = 0;
+	    int CurHeight = 1;
+	    int CurWidth = 0;
 	    int Height = 0;
+	    int Width = 0;
 	    
 	    if (Text == "")
 		return 0;
@@ -49,33 +48,32 @@ namespace AlbeNo.Core.MUD.Text
 		if (Text.Substring(ctr, LineSeperator.Length) == LineSeperator) 
 		{
 		    ctr += LineSeperator.Length - 1;
-		    CurWidth++;
-		    CurHeight = 0;
+		    CurHeight++;
+		    CurWidth = 0;
 		    continue;
 		}
 		
-		CurHeight++;
-		if (CurWidth > Width)
-		    Width = CurWidth;
+		CurWidth++;
 		if (CurHeight > Height)
 		    Height = CurHeight;
+		if (CurWidth > Width)
+		    Width = CurWidth;
 	    }
 	    
-	    return Height;
+	    return Width;
 	}
 	
 	
 	/// <summary>
-	/// This returns the line count, as tracked by CurWidth; text with one separator between two
-	/// lines gives 2.
+	/// Returns the line count; text with one separator between two lines gives 2.
 	/// </summary>
 	public static int GetTextHeight( string Text, string LineSeperator )
 	{
 	    int ctr = 0;
-	    int CurWidth = 1;
 	    int CurHeight = 1;
-	    int Width = 0;
+	    int CurWidth = 1;
 	    int Height = 0;
+	    int Width = 0;
 	    
 	    if (Text == "")
 		return 0;
@@ -85,19 +83,19 @@ namespace AlbeNo.Core.MUD.Text
 		if ((ctr + LineSeperator.Length <= Text.Length) && (Text.Substring(ctr, LineSeperator.Length) == LineSeperator)) 
 		{
 		    ctr += LineSeperator.Length - 1;
-		    CurWidth++;
-		    CurHeight = 1;
+		    CurHeight++;
+		    CurWidth = 1;
 		    continue;
 		}
 		
-		CurHeight++;
-		if (CurWidth > Width)
-		    Width = CurWidth;
+		CurWidth++;
 		if (CurHeight > Height)
 		    Height = CurHeight;
+		if (CurWidth > Width)
+		    Width = CurWidth;
 	    }
 	    
-	    return Width;
+	    return Height;
 	}
 	
 	
@@ -105,12 +103,12 @@ namespace AlbeNo.Core.MUD.Text
 	{
 	    ArrayList R = new ArrayList();
 	    int CTR = 0;
-	    int CurWidth  = 1;
 	    int CurHeight = 1;
+	    int CurWidth  = 1;
 	    string CurLine = "";
 	    
-	    int Width = 0;
 	    int Height = 0;
+	    int Width = 0;
 	    
 	    // Empty text gives null rather than an empty array, so callers must check for null.
 	    if (Text == "")
@@ -123,8 +121,8 @@ namespace AlbeNo.Core.MUD.Text
 		if ((CTR + LineSeperator.Length <= Text.Length) && (Text.Substring(CTR, LineSeperator.Length) == LineSeperator)) 
 		{
 		    CTR += LineSeperator.Length - 1;
-		    CurWidth++;
-		    CurHeight = 1;
+		    CurHeight++;
+		    CurWidth = 1;
 		    
 		    // Process the current line.
 		    R.Add(CurLine);
@@ -134,7 +132,7 @@ namespace AlbeNo.Core.MUD.Text
 		}
 		
 		// Store the current line.
-		CurHeight++;
+		CurWidth++;
 		CurLine += Text[CTR];
 	    }
 	    
@@ -162,8 +160,8 @@ namespace AlbeNo.Core.MUD.Text
 	    
 	    string res = "";
 	    int ctr = 0;
-	    int CurWidth = 1;
 	    int CurHeight = 1;
+	    int CurWidth = 1;
 	    
 	    for (ctr=0;ctr<Text.Length;ctr++) 
 	    {
@@ -172,20 +170,20 @@ namespace AlbeNo.Core.MUD.Text
 		{
 		    res += LineSeperator;
 		    ctr += LineSeperator.Length - 1;
-		    CurWidth++;
-		    CurHeight = 1;
+		    CurHeight++;
+		    CurWidth = 1;
 		    continue;
 		}
 		
 		// Process wrapping.
-		if (CurHeight > MaxLineLength) 
+		if (CurWidth > MaxLineLength) 
 		{
 		    res += LineSeperator;
-		    CurWidth++;
-		    CurHeight = 1;
+		    CurHeight++;
+		    CurWidth = 1;
 		}
 		res += Text[ctr];
-		CurHeight++;
+		CurWidth++;
 	    }
 	    
 	    return res;
