@@ -11,7 +11,7 @@ namespace AlbeNo.Core.MUD.Entities.PC
 		/// <summary>
 		/// Null while nothing is subscribed, which is why the Name setter checks it before raising.
 		/// </summary>
-		private PCClassNameChangeEventHandler h;
+		private PCClassNameChangeEventHandler pvOnNameChange;
 
 		private cClassRef pvMyRef;
 		private ArrayList pvForbiddenRaces;
@@ -21,11 +21,11 @@ namespace AlbeNo.Core.MUD.Entities.PC
 		{
 			add
 			{
-				h = (PCClassNameChangeEventHandler)System.Delegate.Combine(h, value);
+				pvOnNameChange = (PCClassNameChangeEventHandler)System.Delegate.Combine(pvOnNameChange, value);
 			}
 			remove
 			{
-				h = (PCClassNameChangeEventHandler)System.Delegate.Remove(h, value);
+				pvOnNameChange = (PCClassNameChangeEventHandler)System.Delegate.Remove(pvOnNameChange, value);
 			}
 		}
 
@@ -35,8 +35,8 @@ namespace AlbeNo.Core.MUD.Entities.PC
 			// Subscribers are called after the new name is stored, because each cClassRef reads
 			// vClass.Name in its handler.
 			set { pvName = value;
-				if (h != null)
-					h(this);
+				if (pvOnNameChange != null)
+					pvOnNameChange(this);
 			}
 		}
 
