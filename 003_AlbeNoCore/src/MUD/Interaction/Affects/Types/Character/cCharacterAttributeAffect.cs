@@ -89,8 +89,7 @@ namespace AlbeNo.Core.MUD.Interaction.Affects.Types.Character
 	public static void ApplyPermanentAffect(
 		ICharacter vTChar, String vOriginName, eAffectableAttributes vAttr, int vAffValue, bool vStayResident, eAffectOperands vOperand)
 	{
-	    cCharacterAttributeAffect T_CAA  = 
-		new cCharacterAttributeAffect(	vTChar, vOriginName, vAttr, vOperand, vAffValue, 
+	    new cCharacterAttributeAffect(	vTChar, vOriginName, vAttr, vOperand, vAffValue, 
 						(vStayResident ? 
 					        	eAffectPermanence.ApplyAndStayResident :
 					        	eAffectPermanence.ApplyAndDispose), eApplyFrequencyType.ApplyOnce,  new TimeSpan(0,0,0) );
