@@ -293,12 +293,12 @@ namespace AlbeNo.Core.MUD.Entities.PC
                         // from each other. For an affect that adds 2 to Str with base 10 and mod
                         // 12, base becomes 12 and mod 14.
                         iRet = (int)ivAff.ApplyToValue(iVal);
-                        this.SetModAttr(((AlbeNo.Core.MUD.Interaction.Affects.Types.Character.cCharacterAttributeAffect)ivAff).AffectedAttribute, iRet);
+                        this.SetModAttr(vAff.AffectedAttribute, iRet);
 
                         //'--- Handle Base Attr
                         iVal = this.GetBaseAttr(vAff.AffectedAttribute);
                         iRet = (int)ivAff.ApplyToValue(iVal);
-                        this.SetBaseAttr(((AlbeNo.Core.MUD.Interaction.Affects.Types.Character.cCharacterAttributeAffect)ivAff).AffectedAttribute, iRet);
+                        this.SetBaseAttr(vAff.AffectedAttribute, iRet);
 
                         // Marks the change as already written into the stored values.
                         ivAff.IsEnacted = true;
