@@ -52,8 +52,7 @@ namespace AlbeNo.Core.MUD.Math
 	    CheckRandNumGen();
 	    uint msb = (uint)RandNumGen.Next(0x10000);
 	    uint lsb = (uint)RandNumGen.Next(0x10000);
-	    uint intr = (uint)((msb * 0x10000) + lsb);
-	    return(intr);
+	    return (msb * 0x10000) + lsb;
 	}
 
 	public static float RandFloat() 
