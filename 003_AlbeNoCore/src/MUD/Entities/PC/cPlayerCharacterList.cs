@@ -53,7 +53,7 @@ namespace AlbeNo.Core.MUD.Entities.PC
 
 		public void Add(cPlayerCharacterRef vPCRef)
 		{
-			base.Add((Object)vPCRef);
+			base.Add(vPCRef);
 		}
 
 		/// <summary>
