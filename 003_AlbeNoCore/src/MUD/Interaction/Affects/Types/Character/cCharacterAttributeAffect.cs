@@ -92,7 +92,7 @@ namespace AlbeNo.Core.MUD.Interaction.Affects.Types.Character
 	    new cCharacterAttributeAffect(	vTChar, vOriginName, vAttr, vOperand, vAffValue, 
 						(vStayResident ? 
 					        	eAffectPermanence.ApplyAndStayResident :
-					        	eAffectPermanence.ApplyAndDispose), eApplyFrequencyType.ApplyOnce,  new TimeSpan(0,0,0) );
+					        	eAffectPermanence.ApplyAndDispose), eApplyFrequencyType.ApplyOnce,  TimeSpan.Zero );
 	}
 
 
