@@ -36,8 +36,7 @@ namespace AlbeNo.Core.Dynamics.Plugging
 						// Every call reads the file again and builds a new cScript, so a
 						// file-based source is recompiled on each call and edits on disk take
 						// effect at once.
-						AlbeNo.Core.Dynamics.Scripting.cScript retVal = AlbeNo.Core.Dynamics.Scripting.cScript.FromScriptFile(pvSourceScriptFileLanguage, pvSourceFile);
-						return retVal;
+						return AlbeNo.Core.Dynamics.Scripting.cScript.FromScriptFile(pvSourceScriptFileLanguage, pvSourceFile);
 					}
 					// Inline scripts are shared with the caller, so their compile cache and events
 					// stay with that one object.
@@ -89,9 +88,7 @@ namespace AlbeNo.Core.Dynamics.Plugging
 
 			// Get the target plugin type object
 
-			System.Type retVal = thisAssembly.GetType(pvTargetTypeName, false, true);
-
-			return retVal;
+			return thisAssembly.GetType(pvTargetTypeName, false, true);
 		}
 		
 		public object GenerateInstance()

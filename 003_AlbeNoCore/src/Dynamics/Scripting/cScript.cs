@@ -64,10 +64,7 @@ namespace AlbeNo.Core.Dynamics.Scripting
 				thisCompilerParams.ReferencedAssemblies.Add(Assembly.GetExecutingAssembly().Location);
 
 				// Perform the actual compilation
-				System.CodeDom.Compiler.CompilerResults retVal =
-					thisCompiler.CompileAssemblyFromSource(thisCompilerParams, vSource);
-				
-				return retVal;
+				return thisCompiler.CompileAssemblyFromSource(thisCompilerParams, vSource);
 			}
 
 			protected static object InstanciateInterface(System.Reflection.Assembly DLL, string InterfaceName)
