@@ -1,6 +1,7 @@
 namespace Arthea.Commands.Admin
 {
     using Connections.Players;
+    using Globals;
 
     /// <summary>
     /// Admin command.
@@ -11,7 +12,7 @@ namespace Arthea.Commands.Admin
         /// Constructor.
         /// </summary>
         public AdminLockCommand()
-            : base("adminlock", "Blocks player connections", 101)
+            : base("adminlock", "Blocks player connections", Levels.Admin)
         {
         }
 

@@ -13,7 +13,7 @@ namespace Arthea.Commands.Admin
     public class EditCommand : Command
     {
         public EditCommand()
-            : base("edit", "edits areas, rooms, creatures and players", 101)
+            : base("edit", "edits areas, rooms, creatures and players", Levels.Admin)
         {
             /* empty */
         }

@@ -12,7 +12,7 @@ namespace Arthea.Commands.Admin
     public class GrantCommand : Command
     {
         public GrantCommand( )
-            : base("grant", "grants various powers for administrators", 101)
+            : base("grant", "grants various powers for administrators", Levels.Admin)
         {
             /* empty */
         }
@@ -47,7 +47,7 @@ namespace Arthea.Commands.Admin
             }
 
             // Only level 101 players can hold powers.
-            if (granted.Level != 101)
+            if (granted.Level != Levels.Admin)
             {
                 player.WriteLine( "{0} is not an admin.", granted.Name );
                 return;
@@ -76,7 +76,7 @@ namespace Arthea.Commands.Admin
             {
                 var command = CommandList.FindName(argument);
                 // Only commands of level 101 can be granted this way.
-                if (command == null || command.Level != 101)
+                if (command == null || command.Level != Levels.Admin)
                 {
                     player.WriteLine("That is not an admin command.");
                     ValidPowers(player);

@@ -32,7 +32,7 @@ namespace Arthea.Commands.Admin {
         private readonly StringBuilder writer = new StringBuilder();
 
         public ImportCommand()
-            : base("import", "Imports area files with different formats.", 101) {
+            : base("import", "Imports area files with different formats.", Levels.Admin) {
         }
 
         private void LoadRomArea(FileSystemInfo file) {

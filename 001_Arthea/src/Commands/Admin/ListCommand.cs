@@ -10,7 +10,7 @@ namespace Arthea.Commands.Admin
     public class ListCommand : Command
     {
         public ListCommand()
-            : base("list", "Lists objects in this area.", 101)
+            : base("list", "Lists objects in this area.", Levels.Admin)
         {
             /* empty */
         }

@@ -1,12 +1,13 @@
 using System;
 using Arthea.Continents.Areas.Characters;
 using Arthea.Connections.Players;
+using Arthea.Globals;
 
 namespace Arthea.Commands.Admin {
 	
 	public class PeaceCommand : Command {
 		public PeaceCommand()
-			: base( "peace", "stops all fighting in a room", 101 ) {
+			: base( "peace", "stops all fighting in a room", Levels.Admin ) {
 		}
 
 		public override void Process( Player player, String argument ) {

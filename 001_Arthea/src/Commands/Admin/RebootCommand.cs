@@ -25,7 +25,7 @@ namespace Arthea.Commands.Admin
         /// Constructor.
         /// </summary>
         public RebootCommand()
-            : base("reboot", "reboots the game, keeping connections", 101)
+            : base("reboot", "reboots the game, keeping connections", Levels.Admin)
         {
         }
 

@@ -11,7 +11,7 @@ namespace Arthea.Commands.Admin
     public class ResetsCommand : Command
     {
         public ResetsCommand()
-            : base("resets", "displays or edits resets for an area", 101)
+            : base("resets", "displays or edits resets for an area", Levels.Admin)
         {
             /* empty */
         }

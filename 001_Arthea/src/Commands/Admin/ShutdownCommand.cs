@@ -1,11 +1,12 @@
 using Arthea.Connections.Players;
 using Arthea.Continents.Areas.Characters;
+using Arthea.Globals;
 
 namespace Arthea.Commands.Admin {
 	
 	public class ShutdownCommand : Command {
 		public ShutdownCommand()
-			: base( "shutdown", "shuts down the game", 101 ) {
+			: base( "shutdown", "shuts down the game", Levels.Admin ) {
 		}
 
 		public override void Process( Player player, String argument ) {

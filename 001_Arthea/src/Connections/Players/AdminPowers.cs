@@ -26,7 +26,7 @@ namespace Arthea.Connections.Players
             catch
             {
                 Commands.Command cmd = Commands.CommandList.FindName(argument);
-                if (cmd == null || cmd.Level != 101)
+                if (cmd == null || cmd.Level != Globals.Levels.Admin)
                 {
                     player.WriteLine("That is not an admin command.");
                     Commands.Admin.GrantCommand.ValidPowers(player);

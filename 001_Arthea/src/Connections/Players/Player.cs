@@ -344,7 +344,7 @@ namespace Arthea.Connections.Players {
 		}
 
 		public bool IsAdmin() {
-			return this.Level >= 101;
+			return this.Level >= Levels.Admin;
 		}
 
 		public override void Release() {
