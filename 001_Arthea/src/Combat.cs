@@ -2,6 +2,7 @@ using Arthea.Abilities;
 using Arthea.Affects;
 using Arthea.Connections.Players;
 using Arthea.Continents.Areas.Characters;
+using Arthea.Continents.Areas.Characters.Enums;
 using Arthea.Continents.Areas.Rooms;
 using Arthea.Continents.Areas.Rooms.Enums;
 using Arthea.Globals;
@@ -28,9 +29,8 @@ namespace Arthea {
 		/// <param name="victim">Person receiving damage.</param>
 		/// <param name="dam">Amount of damage.</param>
 		public static void Damage( Ability skill, Character killer, Character victim, int dam ) {
-			// Position 0 is treated as unable to take damage, so nothing happens and no fight
-			// starts.
-			if ( victim.Position == 0 ) {
+			// A dead victim takes no damage, so nothing happens and no fight starts.
+			if ( victim.Position == Position.Dead ) {
 				return;
 			}
 

@@ -1,5 +1,6 @@
 using System;
 using Arthea.Connections.Players;
+using Arthea.Continents.Areas.Characters;
 using Arthea.Globals;
 using Arthea.Util;
 
@@ -62,13 +63,13 @@ namespace Arthea.Commands.Admin
                 {
                     granted.AdminPowers.Remove(power);
                     player.WriteLine("You revoke the {0} power from {1}.", power, granted);
-                    player.Act(null, granted, 2, "You no longer have access to the {0} power.", power );
+                    player.Act(null, granted, ActFlags.ToVictim, "You no longer have access to the {0} power.", power );
                 }
                 else
                 {
                     granted.AdminPowers.Add(power);
                     player.WriteLine("You grant {0} the {1} power.", granted, power);
-                    player.Act(null, granted, 2, "You have been granted access to the {0} power.", power );
+                    player.Act(null, granted, ActFlags.ToVictim, "You have been granted access to the {0} power.", power );
                 }
                     
             }
@@ -87,13 +88,13 @@ namespace Arthea.Commands.Admin
                 {
                     granted.AdminPowers.Remove(command);
                     player.WriteLine("You revoke the {0} command from {1}.", command, granted);
-                    player.Act(null, granted, 2, "You no longer have access to the {0} command.", command);
+                    player.Act(null, granted, ActFlags.ToVictim, "You no longer have access to the {0} command.", command);
                 }
                 else
                 {
                     granted.AdminPowers.Add(command);
                     player.WriteLine("You grant {0} the {1} command.", granted, command);
-                    player.Act(null, granted, 2, "You have been granted access to the {0} command.", command);
+                    player.Act(null, granted, ActFlags.ToVictim, "You have been granted access to the {0} command.", command);
                 }
             }
         }

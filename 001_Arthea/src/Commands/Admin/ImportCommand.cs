@@ -659,11 +659,11 @@ namespace Arthea.Commands.Admin {
             // 3584 is bits 9 to 11. The type checks 585, 2340 and 1170 pick every third bit
             // starting from bit 0, bit 2 and bit 1 respectively.
             if (Flag.Has(romFlags, 7))
-                flags.Add(4);
+                flags.Add(FurnitureFlags.Stand);
             if (Flag.Has(romFlags, 504))
-                flags.Add(8);
+                flags.Add(FurnitureFlags.Sit);
             if (Flag.Has(romFlags, 3584))
-                flags.Add(1);
+                flags.Add(FurnitureFlags.Sleep);
 
             furnItem.Flags = flags;
 
