@@ -22,8 +22,7 @@ namespace Arthea.Commands
 			Log.Info("{0} has quit.", player.Name);
 			player.Act(null, null, 16, "$n has quit.");
 
-			TimeSpan played = player.Played;
-			player.Played = played.Add(DateTime.Now.Subtract(player.Login));
+			player.Played = player.Played.Add(DateTime.Now.Subtract(player.Login));
 
 			player.Save();
 			player.WriteLine("Good-bye!");

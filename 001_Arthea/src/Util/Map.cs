@@ -14,7 +14,7 @@ namespace Arthea.Util {
 		private const int MAPY = 16;
 		private const int MAXDEPTH = 4;
 		private static readonly string[] exitSymbols = { "|", "|", "-", "-" };
-		private static readonly String bar = (String)(Connections.Colors.CustomColor.MapBorder + "+-----------+ ~x");
+		private static readonly String bar = Connections.Colors.CustomColor.MapBorder + "+-----------+ ~x";
 		/// <summary>
 		/// Width of the bar as displayed, colour codes excluded, so the text beside the map lines
 		/// up.

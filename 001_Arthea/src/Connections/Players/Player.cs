@@ -227,8 +227,7 @@ namespace Arthea.Connections.Players {
 		public static bool Exists( string name ) {
 			var args = new String( name ).GetArgs();
 			int count = 0;
-			foreach ( var f in Persistance.GetDirectoryXmlFiles( Paths.PlayerDir ) ) {
-				var file = f;
+			foreach ( var file in Persistance.GetDirectoryXmlFiles( Paths.PlayerDir ) ) {
 				if ( Array.Exists( args, n => file.Name.ToLower() == n.ToLower() + ".xml" ) ) {
 					// A name listed twice counts once per file match, so "bob bob" needs two
 					// matching files before it returns true.
