@@ -58,7 +58,7 @@ namespace Arthea.Commands.Admin
             {
                 // The rest of the argument, after the name, is given to Enum.Parse; a parse failure
                 // falls through to the command lookup below.
-                Powers power = (Powers)Powers.Parse(typeof (Powers), argument, true);
+                Powers power = (Powers)Enum.Parse(typeof (Powers), argument, true);
                 if (granted.AdminPowers[power])
                 {
                     granted.AdminPowers.Remove(power);

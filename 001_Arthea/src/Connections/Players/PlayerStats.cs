@@ -62,7 +62,7 @@ namespace Arthea.Connections.Players
             Stat stat;
             try
             {
-                stat = (Stat) Stat.Parse(typeof (Stat), arg.ToString( ));
+                stat = (Stat) Enum.Parse(typeof (Stat), arg.ToString( ));
             }
             catch
             {
@@ -85,7 +85,7 @@ namespace Arthea.Connections.Players
         /// </summary>
         public void Roll( )
         {
-            int count = Stat.GetValues(typeof(Stat)).Length;
+            int count = Enum.GetValues(typeof(Stat)).Length;
             for (int i = 0; i < count; ++i)
                 stats[i] = (short)Combat.Dice(2, 6);
         }
@@ -96,7 +96,7 @@ namespace Arthea.Connections.Players
         /// </summary>
         public override string ToString( )
         {
-            string[] names = Stat.GetNames( typeof(Stat) );
+            string[] names = Enum.GetNames( typeof(Stat) );
             var sb = new StringBuilder();
 
             for (int i = 0; i < names.Length; ++i)
