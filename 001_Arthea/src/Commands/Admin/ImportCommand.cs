@@ -44,8 +44,8 @@ namespace Arthea.Commands.Admin {
             // The area header is key/value pairs ending at "End". Security and builders are read
             // only to skip them. An unknown key is reported and the rest of its line is discarded.
             while (!reader.EndOfFile) {
-                string ss = reader.ReadWord();
-                switch (ss.ToLower()) {
+                string key = reader.ReadWord();
+                switch (key.ToLower()) {
                     case "credits":
                         currentArea.Credits = reader.ReadString();
                         break;
@@ -67,7 +67,7 @@ namespace Arthea.Commands.Admin {
                         writer.AppendLine("Importing " + currentArea.Name + "...");
                         return;
                     default:
-                        writer.AppendLine("Invalid area key " + ss);
+                        writer.AppendLine("Invalid area key " + key);
                         reader.ReadLine();
                         break;
                 }
@@ -79,11 +79,11 @@ namespace Arthea.Commands.Admin {
 
             while (!reader.EndOfFile) {
                 Help h = new Help();
-                int i = reader.ReadNumber();
+                int level = reader.ReadNumber();
 
                 // Help levels of 51 and above become admin help. Lower levels keep the default
                 // category.
-                if (i >= 51)
+                if (level >= 51)
                     h.Category = HelpCategory.Admin;
 
                 h.Keywords.Add(reader.ReadString());
@@ -588,9 +588,9 @@ namespace Arthea.Commands.Admin {
                 // Trailing 'A' applies, 'F' affects and 'E' extra descriptions are optional. The
                 // first other letter is pushed back, ending the object.
                 while (!reader.EndOfFile) {
-                    char a = reader.ReadLetter();
+                    char letter = reader.ReadLetter();
 
-                    if (a == 'A') {
+                    if (letter == 'A') {
                         AffectType app = RomConvertAffectWhat();
                         int mod = reader.ReadNumber();
 
@@ -598,7 +598,7 @@ namespace Arthea.Commands.Admin {
                         // consumed but dropped.
                         if (app != AffectType.None)
                             index.Affects.Add(new Affect(0, null, app, mod, -1));
-                    } else if (a == 'F') {
+                    } else if (letter == 'F') {
                         char c = reader.ReadLetter();
                         switch (c) {
                             case 'A':
@@ -613,7 +613,7 @@ namespace Arthea.Commands.Admin {
                         reader.ReadNumber();
                         reader.ReadNumber();
                         reader.ReadFlag();
-                    } else if (a == 'E') {
+                    } else if (letter == 'E') {
                         reader.ReadString();
                         reader.ReadString();
                     } else {
@@ -1141,9 +1141,9 @@ namespace Arthea.Commands.Admin {
                         return;
                     }
 
-                    string ss = reader.ReadWord();
+                    string section = reader.ReadWord();
                     try {
-                        switch (ss.ToLower()) {
+                        switch (section.ToLower()) {
                             case "areadata":
                                 LoadRomArea(new FileInfo(argument));
                                 break;

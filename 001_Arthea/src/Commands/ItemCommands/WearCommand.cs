@@ -45,11 +45,11 @@ namespace Arthea.Commands.ItemCommands
 
             // Only one item per slot; the current holder is unequipped first without being
             // dropped.
-            var test = player.Carrying.FindWearLoc(item.DefaultWearLocation);
-            if (test != null)
+            var worn = player.Carrying.FindWearLoc(item.DefaultWearLocation);
+            if (worn != null)
             {
-                player.UnEquip(test);
-                player.WriteLine("You remove {0}.", test);
+                player.UnEquip(worn);
+                player.WriteLine("You remove {0}.", worn);
             }
 
             player.Equip(item);
