@@ -59,7 +59,7 @@ namespace Arthea.Classes
 
         #region ICustomEdit Members
 
-        public void CustomEdit( Player player, OlcField editer, String argument )
+        public void CustomEdit( Player player, OlcField editor, String argument )
         {
             var arg = argument.FirstArg();
             // An unknown class name is refused; the value is parsed from the rest of the argument.

@@ -71,14 +71,14 @@ namespace Arthea.Collections
 
         #region ICustomEdit Members
 
-        public void CustomEdit( Player player, OlcField editer, String argument )
+        public void CustomEdit( Player player, OlcField editor, String argument )
         {
             if (Contains(argument))
                 Remove(argument);
             else
                 Add(argument);
             
-            player.WriteLine("{0} toggled.", editer.Name);
+            player.WriteLine("{0} toggled.", editor.Name);
         }
 
         #endregion

@@ -48,7 +48,7 @@ namespace Arthea.Races
         /// Looks the argument up among player races only and stores the race in the edited field,
         /// not in this object.
         /// </summary>
-        public override void CustomEdit( Player player, OlcField editer, String argument )
+        public override void CustomEdit( Player player, OlcField editor, String argument )
         {
             Race race = RaceList.FindPlayerRaceName(argument);
             if (race == null)
@@ -57,7 +57,7 @@ namespace Arthea.Races
                 return;
             }
 
-            editer.Value = race;
+            editor.Value = race;
             player.WriteLine("Race set to {0}.", race.Name);
                 
         }

@@ -50,7 +50,7 @@ namespace Arthea.Races
         /// <summary>
         /// Sets the edited field to the race of that name.
         /// </summary>
-        public virtual void CustomEdit( Player player, OlcField editer, String argument )
+        public virtual void CustomEdit( Player player, OlcField editor, String argument )
         {
             Race race = RaceList.FindName(argument);
             if (race == null)
@@ -59,7 +59,7 @@ namespace Arthea.Races
                 return;
             }
 
-            editer.Value = race;
+            editor.Value = race;
             player.WriteLine("Race set to {0}.", race.Name);
         }
 

@@ -94,7 +94,7 @@ namespace Arthea.Continents.Areas.Rooms.Exits
         #endregion
 
         #region ICustomEdit Members
-        public void CustomEdit( Player player, OlcField editer, String argument )
+        public void CustomEdit( Player player, OlcField editor, String argument )
         {
             uint id;
             if (!uint.TryParse(argument, out id))
