@@ -7,8 +7,8 @@ namespace Arthea.Updates {
 
 		public int Count { get { return queue.Count; } }
 
-		public void AddTimerAction(TimerAction a) {
-			queue.Push(a);
+		public void AddTimerAction(TimerAction action) {
+			queue.Push(action);
 		}
 
 		public void Run() {

@@ -4,7 +4,7 @@ namespace Arthea.Collections.Interfaces
 {
 	public interface IPriorityQueue<T> : System.Collections.Generic.IList<T>
 	{
-		int Push(T O);
+		int Push(T item);
 		T Pop();
 		T Peek();
 		void Update(int i);

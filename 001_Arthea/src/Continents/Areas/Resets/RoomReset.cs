@@ -24,8 +24,8 @@ namespace Arthea.Continents.Areas.Resets {
 		public byte Count { get { return count; } set { count = value; } }
 
 		public override string ToString() {
-			var r = Lists.Rooms.ContainsKey( room ) ? Lists.Rooms[room].Name : "(none)";
-			return string.Format( "Room: [{0}] {1} - Count: {2}", room, r, count );
+			var roomName = Lists.Rooms.ContainsKey( room ) ? Lists.Rooms[room].Name : "(none)";
+			return string.Format( "Room: [{0}] {1} - Count: {2}", room, roomName, count );
 		}
 	}
 }
