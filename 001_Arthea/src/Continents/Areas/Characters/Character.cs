@@ -13,9 +13,6 @@ using Arthea.Creation.Attributes;
 
 namespace Arthea.Continents.Areas.Characters {
 	public abstract class Character : BaseCharacter {
-		private const ulong ActToChar = 1;
-		private const ulong ActToVict = 2;
-		private const ulong ActToRoom = 12;
 		private const ulong ActToWorld = 16;
 
 		private ItemList carrying = new ItemList();
@@ -155,17 +152,17 @@ namespace Arthea.Continents.Areas.Characters {
 			Character checkChar = arg2 as Character;
 			// The type is a bit mask, so one call can reach the character, the victim, the room
 			// and the world together.
-			if (act.Has(ActToChar)) {
+			if (act.Has(ActFlags.ToChar)) {
 				Util.Act.Show(this, arg1, arg2, this, text);
 			}
 			// The victim is told only when it is a character other than the actor, so the actor
 			// never gets the message twice.
-			if (act.Has(ActToVict) && (checkChar != null && checkChar != this)) {
+			if (act.Has(ActFlags.ToVictim) && (checkChar != null && checkChar != this)) {
 				Util.Act.Show(this, arg1, arg2, checkChar, text);
 			}
 			// The room is taken from the actor first, then from either item argument, so messages
 			// still reach a room when the actor has none.
-			if (act.Has(ActToRoom)) {
+			if (act.Has(ActFlags.ToRoom)) {
 				Item checkItem1 = arg1 as Item;
 				Item checkItem2 = arg2 as Item;
 				Room checkRoom = null;
