@@ -358,7 +358,7 @@ namespace Arthea.Scripts
                         {
                             // A new level is entered for each if; nesting deeper than maxCallLevel
                             // is refused here, below the size of the arrays.
-                            nestedLevels[level++] = 0;
+                            nestedLevels[level++] = beginBlock;
                             if (level > maxCallLevel)
                             {
                                 Log.Bug("Script.Interpret: max call level exceeded (script {0})",
