@@ -336,9 +336,8 @@ namespace Arthea.Scripts
                 callLevel--;
                 return;
             }
-            foreach (String rawLine in lines)
+            foreach (String line in lines)
             {
-                String line = rawLine;
                 if (line.Length > 1 && line.Substring(0, 2) == "//")
                 {
                     continue;
@@ -484,7 +483,7 @@ namespace Arthea.Scripts
                         if ((level == 0) || condition[level])
                         {
                             nestedLevels[level] = inBlock;
-                            String args = (String)ExpandArgs(from, ch, line, arg1, arg2);
+                            String args = ExpandArgs(from, ch, line, arg1, arg2);
                             if (!InterpretCommand(from, cmd, args))
                             {
                                 Log.Bug("Unknown command '{0}' (script {1})", cmd,
