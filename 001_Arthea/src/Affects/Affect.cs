@@ -81,9 +81,9 @@ namespace Arthea.Affects
             var sb = new StringBuilder(source != null ? source.Name : "affect");
             if (flag != AffectFlags.None)
             {
-                FieldInfo name = Array.Find(typeof(AffectFlags).GetFields(BindingFlags.Public | BindingFlags.Static),
+                FieldInfo constant = Array.Find(typeof(AffectFlags).GetFields(BindingFlags.Public | BindingFlags.Static),
                     f => (ulong)f.GetValue(null) == flag);
-                sb.Append(": ").Append(name != null ? name.Name : flag.ToString());
+                sb.Append(": ").Append(constant != null ? constant.Name : flag.ToString());
             }
             if (what != AffectType.None)
                 sb.AppendFormat(": modifies {0} by {1}", what, modifier);

@@ -65,9 +65,9 @@ namespace Arthea.Scripts
 			switch (first)
 			{
 				case "create":
-					Interfaces.IScriptable script;
+					Interfaces.IScriptable owner;
 					if (editor.BaseObj is Interfaces.IScriptable)
-						script = editor.BaseObj as Interfaces.IScriptable;
+						owner = editor.BaseObj as Interfaces.IScriptable;
 					else
 					{
 						player.WriteLine("You cannot create scripts for a {0}.", editor.Value.GetType().Name.ToLower());
@@ -77,7 +77,7 @@ namespace Arthea.Scripts
 					ScriptCode code = new ScriptCode();
 					code.Id = ScriptCode.GetNextId();
 
-					Scripts.Script s = script.CreateScript(code, argument);
+					Scripts.Script s = owner.CreateScript(code, argument);
 
 					this.Add(s);
 
@@ -89,7 +89,7 @@ namespace Arthea.Scripts
 					break;
 				case "add":
 					if (editor.BaseObj is Interfaces.IScriptable)
-						script = editor.BaseObj as Interfaces.IScriptable;
+						owner = editor.BaseObj as Interfaces.IScriptable;
 					else
 					{
 						player.WriteLine("You cannot create scripts for a {0}.", editor.Value.GetType().Name.ToLower());
@@ -112,7 +112,7 @@ namespace Arthea.Scripts
 						return;
 					}
 
-					s = script.CreateScript(code, argument);
+					s = owner.CreateScript(code, argument);
 
 					this.Add(s);
 
