@@ -15,13 +15,13 @@ namespace Arthea.Connections.Players
     {
         #region ICustomEdit Members
 
-        public void CustomEdit(Player player, Creation.OlcField editer, String argument)
+        public void CustomEdit(Player player, Creation.OlcField editor, String argument)
         {
             try
             {
                 Powers power = (Powers)Enum.Parse(typeof(Powers), argument, true);
                 Add(power);
-                player.WriteLine("{0}: {1} set.", editer.Name, power);
+                player.WriteLine("{0}: {1} set.", editor.Name, power);
             }
             catch
             {
@@ -34,7 +34,7 @@ namespace Arthea.Connections.Players
                 else
                 {
                     Add(cmd);
-                    player.WriteLine("{0}: {1} set.", editer.Name, cmd);
+                    player.WriteLine("{0}: {1} set.", editor.Name, cmd);
                 }
             }
         }

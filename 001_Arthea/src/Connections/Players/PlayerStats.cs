@@ -56,7 +56,7 @@ namespace Arthea.Connections.Players
         /// <summary>
         /// The stat name is the first word; the number is parsed from the rest of the argument.
         /// </summary>
-        public void CustomEdit( Player player, OlcField editer, String argument )
+        public void CustomEdit( Player player, OlcField editor, String argument )
         {
             var arg = argument.FirstArg();
             Stat stat;
