@@ -50,7 +50,7 @@ namespace Tests.Arthea
 	}
 
 	/// <summary>
-	/// Notes, unread, socials and help over telnet (issue 4).
+	/// Notes, unread, socials and help over telnet.
 	/// </summary>
 	public class BoardTests : IClassFixture<BoardServer>
 	{

@@ -25,7 +25,7 @@ namespace Tests.Arthea
 {
 	/// <summary>
 	/// Timed updates, kick and combat rounds, run in-process in The Void; time is driven by running
-	/// each update through a timer registry (issue 7).
+	/// each update through a timer registry.
 	/// </summary>
 	public class UpdateTests
 	{
