@@ -333,63 +333,63 @@ namespace Arthea.Commands.Admin {
                 if (social != null)
                     SocialList.Add(social);
 
-                string ss = reader.ReadWord();
-                if (ss == "#0")
+                string text = reader.ReadWord();
+                if (text == "#0")
                     break;
 
-                social = new Social(ss);
+                social = new Social(text);
 
                 // The rest of the name line is discarded. The following lines fill the messages in
                 // fixed order, where "$" leaves one blank and "#" ends the record early.
                 reader.ReadLine();
-                ss = reader.ReadLine();
+                text = reader.ReadLine();
 
-                if (ss == "#")
+                if (text == "#")
                     continue;
-                if (ss != "$")
-                    social.CharNoArg = ss;
+                if (text != "$")
+                    social.CharNoArg = text;
 
-                ss = reader.ReadLine();
-                if (ss == "#")
+                text = reader.ReadLine();
+                if (text == "#")
                     continue;
-                if (ss != "$")
-                    social.OthersNoArg = ss;
+                if (text != "$")
+                    social.OthersNoArg = text;
 
-                ss = reader.ReadLine();
-                if (ss == "#")
+                text = reader.ReadLine();
+                if (text == "#")
                     continue;
-                if (ss != "$")
-                    social.CharFound = ss;
+                if (text != "$")
+                    social.CharFound = text;
 
-                ss = reader.ReadLine();
-                if (ss == "#")
+                text = reader.ReadLine();
+                if (text == "#")
                     continue;
-                if (ss != "$")
-                    social.OthersFound = ss;
+                if (text != "$")
+                    social.OthersFound = text;
 
-                ss = reader.ReadLine();
-                if (ss == "#")
+                text = reader.ReadLine();
+                if (text == "#")
                     continue;
-                if (ss != "$")
-                    social.VictimFound = ss;
+                if (text != "$")
+                    social.VictimFound = text;
 
-                ss = reader.ReadLine();
-                if (ss == "#")
+                text = reader.ReadLine();
+                if (text == "#")
                     continue;
-                if (ss != "$")
-                    social.CharNotFound = ss;
+                if (text != "$")
+                    social.CharNotFound = text;
 
-                ss = reader.ReadLine();
-                if (ss == "#")
+                text = reader.ReadLine();
+                if (text == "#")
                     continue;
-                if (ss != "$")
-                    social.CharSelf = ss;
+                if (text != "$")
+                    social.CharSelf = text;
 
-                ss = reader.ReadLine();
-                if (ss == "#")
+                text = reader.ReadLine();
+                if (text == "#")
                     continue;
-                if (ss != "$")
-                    social.OthersSelf = ss;
+                if (text != "$")
+                    social.OthersSelf = text;
             }
             writer.AppendLine("\timported " + (i - 1) + " socials.");
         }
